@@ -1,0 +1,130 @@
+using System;
+using System.Data;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using MelraTor.MyBlog.Core.Blog;
+using MelraTor.MyBlog.Core.Article;
+using MelraTor.MyBlog.Core.Category;
+
+namespace MelraTor.MyBlog.Blog.Admin.Article
+{
+	/// <summary>
+	/// Add 的摘要说明。
+	/// </summary>
+	public class Add : Page
+	{
+		protected DataList articleCategory;
+		protected RequiredFieldValidator valTitleRequired;
+		protected TextBox subject;
+		protected RequiredFieldValidator valftbBodyRequired;
+		protected FreeTextBoxControls.FreeTextBox content;
+		protected DropDownList categoryID;
+		protected Button addButton;
+		
+		protected ArticleDAO aDAO = new ArticleDAO();
+		protected CategoryDAO cDAO = new CategoryDAO();
+		
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			if(Session["Blog"]!=null)
+			{
+				BlogVO blog = (BlogVO)Session["Blog"];
+				int cateCount = cDAO.LoadCount(blog.BlogID,"a");
+				if(cateCount==0)
+				{
+					Page.Response.Redirect("/Error.aspx?flag=noArticleCategory");
+				}
+				else if(!Page.IsPostBack)
+				{
+					SetTextBox();
+					BindData(blog.BlogID);
+					
+				}
+			}
+			else
+				Page.Response.Redirect("/Login.aspx");
+		}
+		private void BindData(int BlogID)
+		{
+			DataSet ds = cDAO.LoadList(BlogID,"a");
+			categoryID.DataSource = ds.Tables[0].DefaultView;
+			categoryID.DataBind();
+			
+			ds.Tables[0].Columns.Add("CategoryStr");
+			for(int i=0;i<ds.Tables[0].Rows.Count;i++)
+			{
+				ds.Tables[0].Rows[i]["CategoryStr"]="<a href=\"Article.aspx?CategoryID="+ds.Tables[0].Rows[i]["CategoryID"].ToString()+"\">"+ds.Tables[0].Rows[i]["Name"].ToString()+"</a>";
+				
+			}
+			articleCategory.DataSource = ds.Tables[0].DefaultView;
+			articleCategory.DataBind();
+		}
+		
+		private void SetTextBox()
+		{
+			content.ButtonPath="/Images/FTB/MyBlog/";
+			content.ImageGalleryPath="/Images/localhost/";  
+			string strButton="ParagraphMenu, FontFacesMenu, FontSizesMenu, FontForeColorsMenu, FontForeColorPicker, FontBackColorsMenu, FontBackColorPicker, Bold, \r\n\t\t\tItalic, Underline, Strikethrough, Superscript, Subscript;InsertImageFromGallery, CreateLink, Unlink, RemoveFormat| \r\n\t\t\tJustifyLeft, JustifyRight, JustifyCenter, JustifyFull;BulletedList, NumberedList, Indent, Outdent, Cut, Copy, Paste, \r\n\t\t\tDelete;Undo, Redo, Print,ieSpellCheck, SymbolsMenu,  InsertRule, InsertDate, InsertTime, InsertTable,WordCount";
+			content.Toolbars=FreeTextBoxControls.ToolbarGenerator.ToolbarsFromString(strButton);
+
+
+		}
+		
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.addButton.Click += new System.EventHandler(this.addButton_Click);
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+
+		private void addButton_Click(object sender, System.EventArgs e)
+		{
+			if(Session["Blog"]!=null)
+			{
+				BlogVO blog = (BlogVO)Session["Blog"];
+				
+				int entCount = cDAO.LoadCount(blog.BlogID,"e");
+				
+				if(entCount==0)
+				{
+					Page.Response.Redirect("/Error.aspx?flag=noCategory");
+				}
+				else
+				{
+					ArticleVO vo = new ArticleVO();
+					vo.BlogID = blog.BlogID;
+					vo.CategoryID = Convert.ToInt32(categoryID.SelectedValue);
+					vo.Content = content.Text;
+					vo.Subject = subject.Text;
+					vo.Time = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+					
+					int back = aDAO.Insert(vo);
+					if(back>0)
+						Page.Response.Redirect("/Success.aspx?flag=addarticle");
+					else
+						Page.Response.Redirect("/Error.aspx?flag=addarticle");
+				}
+			}
+			else
+				Page.Response.Redirect("/Login.aspx");
+		}
+	}
+}

@@ -1,0 +1,94 @@
+using System;
+using System.ComponentModel;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using MelraTor.MyBlog.Core.Blog;
+using MelraTor.MyBlog.Core.Category;
+
+namespace MelraTor.MyBlog.Blog.Admin.Article.Category
+{
+	/// <summary>
+	/// Edit 的摘要说明。
+	/// </summary>
+	public class Edit : Page
+	{
+		protected RequiredFieldValidator valTitleRequired;
+		protected TextBox name;
+		protected RequiredFieldValidator valftbBodyRequired;
+		protected TextBox description;
+		protected Button editButton;
+	
+		protected CategoryDAO cDAO = new CategoryDAO();
+		
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			if(Session["Blog"]!=null)
+			{
+				BlogVO blog = (BlogVO)Session["Blog"];
+				if(!Page.IsPostBack)
+				{
+					int cid = Convert.ToInt32(Page.Request.QueryString["CategoryID"]);
+					CategoryVO vo = cDAO.Load(cid);
+					if(vo.BlogID!=blog.BlogID)
+						Page.Response.Redirect("/Error.aspx?flag=editarticlecategory");
+					else
+					{
+						name.Text = vo.Name;
+						description.Text = vo.Description;
+					}
+				}
+			}
+			else
+				Page.Response.Redirect("/Login.aspx");
+		}
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.editButton.Click += new System.EventHandler(this.editButton_Click);
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+
+		private void editButton_Click(object sender, System.EventArgs e)
+		{
+			if(Session["Blog"]!=null)
+			{				
+				BlogVO blog = (BlogVO)Session["Blog"];
+				int cid = Convert.ToInt32(Page.Request.QueryString["CategoryID"]);
+				CategoryVO vo = cDAO.Load(cid);
+				if(vo.BlogID!=blog.BlogID)
+				{
+					Page.Response.Redirect("/Error.aspx?flag=editarticlecategory");
+					return;
+				}
+				vo.Name = name.Text;
+				vo.Description = description.Text;
+
+				int back = cDAO.Update(vo);
+				if(back>0)
+					Page.Response.Redirect("/Success.aspx?flag=editarticlecategory");
+				else
+					Page.Response.Redirect("/Error.aspx?flag=editarticlecategory");
+			}
+			else
+				Page.Response.Redirect("/Login.aspx");
+		}
+	}
+}

@@ -1,0 +1,48 @@
+using System;
+using System.Web;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+
+namespace MelraTor.MyBlog.Controls.Blog
+{
+	/// <summary>
+	///		Search 的摘要说明。
+	/// </summary>
+	public class Search : System.Web.UI.UserControl
+	{
+		protected System.Web.UI.WebControls.TextBox key;
+		protected System.Web.UI.WebControls.Button searchbutton;
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			int BlogID = Convert.ToInt32(this.Page.Request.QueryString["BlogID"]);
+		}
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.searchbutton.Click += new System.EventHandler(this.searchbutton_Click);
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+
+		private void searchbutton_Click(object sender, System.EventArgs e)
+		{
+			int BlogID = Convert.ToInt32(this.Page.Request.QueryString["BlogID"]);
+			this.Page.Response.Redirect("Result.aspx?BlogID="+BlogID+"&key="+key.Text);
+		}
+	}
+}
