@@ -11,7 +11,7 @@ namespace MelraTor.MyBlog.Blog{
 	using Core.Article;
 	using Core.Essay;
 	using Core.Picture;
-	using Core.Link;
+	using Core.Href;
 	using Wuqi.Webdiyer;
 
 	/// <summary>

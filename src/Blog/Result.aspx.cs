@@ -9,7 +9,7 @@ namespace MelraTor.MyBlog.Blog{
 	using Core.Category;
 	using Core.Essay;
 	using Core.Picture;
-	using Core.Link;
+	using Core.Href;
 	using Wuqi.Webdiyer;
 
 	/// <summary>
