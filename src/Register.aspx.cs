@@ -95,9 +95,11 @@ namespace MelraTor.MyBlog
 
 			if(flag)
 			{
-				// The new ID is copied onto bVO before it goes into the session, because Success
-				// and EnterMyBlog read BlogID from Session["Blog"].
+				// The new ID and the blogger role (1, as Insert stores it) are copied onto bVO
+				// before it goes into the session, because Success and EnterMyBlog read them from
+				// Session["Blog"].
 				bVO.BlogID=blogID;
+				bVO.Role=1;
 				Session["Blog"]=bVO;		
 				// 480 minutes, the same timeout that login uses.
 				Session.Timeout = 480;			

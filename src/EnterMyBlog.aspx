@@ -1,0 +1,1 @@
+<%@ Page language="c#" Codebehind="EnterMyBlog.cs" AutoEventWireup="false" Inherits="MelraTor.MyBlog.EnterMyBlog" %>
