@@ -92,6 +92,38 @@ namespace Site.Tests
 		}
 
 		/// <summary>
+		/// Registers a blogger (signed in after it) and gives the new BlogID.
+		/// </summary>
+		public int Register(string username, string password = "secret")
+		{
+			Get("/Register.aspx");
+			Post(("username", username), ("password", password), ("password1", password), ("name", username),
+				("email", username + "@example.com"), ("subject", username + " blog"), ("description", ""), ("RegButton", "注册"));
+			return int.Parse(Regex.Match(Html, "BlogID=(\\d+)").Groups[1].Value);
+		}
+
+		public string LogIn(string username, string password = "secret")
+		{
+			Get("/Login.aspx");
+			return Post(("username", username), ("password", password), ("loginButton", "登录"));
+		}
+
+		public string AddEssayCategory(string name)
+		{
+			Get("/Blog/Admin/Essay/Category/Add.aspx");
+			return Post(("name", name), ("description", name + " 描述"), ("addButton", "添加"));
+		}
+
+		/// <summary>
+		/// Adds an essay in the blog's first essay category.
+		/// </summary>
+		public string AddEssay(string subject, string content)
+		{
+			Get("/Blog/Admin/Essay/Add.aspx");
+			return Post(("subject", subject), ("content", content), ("addButton", "添加"));
+		}
+
+		/// <summary>
 		/// What a link or button that calls __doPostBack does.
 		/// </summary>
 		public string PostBack(string target, string argument = "") => Post(("__EVENTTARGET", target), ("__EVENTARGUMENT", argument));

@@ -1,0 +1,56 @@
+using System;
+using Xunit;
+
+namespace Site.Tests
+{
+	[Collection("site")]
+	public class AccountTests
+	{
+		static string NewName() => "u" + Guid.NewGuid().ToString("N").Substring(0, 10);
+
+		[Fact]
+		public void RegisterThenLogIn()
+		{
+			var name = NewName();
+			var browser = new Browser();
+			var blogID = browser.Register(name);
+			Assert.Contains("博客注册成功", browser.Html);
+			Assert.Contains("/Blog/Blog.aspx?BlogID=" + blogID, browser.Html);
+
+			browser.Get("/Logout.aspx");
+			browser.LogIn(name);
+			Assert.Contains("登录成功", browser.Html);
+			Assert.Contains("/Blog/Blog.aspx?BlogID=" + blogID, browser.Html);
+		}
+
+		[Fact]
+		public void ATakenNameIsRefused()
+		{
+			var name = NewName();
+			new Browser().Register(name);
+			var browser = new Browser();
+			browser.Get("/Register.aspx");
+			browser.Post(("username", name), ("password", "x"), ("password1", "x"), ("name", "x"), ("email", "x@example.com"), ("RegButton", "注册"));
+			Assert.Contains("博客注册失败", browser.Html);
+			Assert.Contains("对不起，该帐号已被人占用", browser.Html);
+		}
+
+		[Fact]
+		public void AWrongPasswordFails()
+		{
+			var name = NewName();
+			new Browser().Register(name);
+			var html = new Browser().LogIn(name, "wrong");
+			Assert.Contains("登录失败", html);
+			Assert.Contains("账户名或密码错误", html);
+		}
+
+		[Fact]
+		public void TheAdministratorLogsInToTheSiteAdmin()
+		{
+			var html = new Browser().LogIn("admin", "admin");
+			Assert.Contains("登录成功", html);
+			Assert.Contains("/Admin/Blog.aspx", html);
+		}
+	}
+}
