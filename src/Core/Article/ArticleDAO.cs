@@ -132,6 +132,7 @@ namespace MelraTor.MyBlog.Core.Article
 				articleVO.Time = dr["Time"].ToString();
 				articleVO.View = Convert.ToInt32(dr["View"].ToString());
 				articleVO.FeedBack = Convert.ToInt32(dr["FeedBack"].ToString());
+				articleVO.CategoryID = Convert.ToInt32(dr["CategoryID"].ToString());
 			}
 			dr.Close();
 			Connection.Close();

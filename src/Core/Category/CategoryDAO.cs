@@ -243,10 +243,10 @@ namespace MelraTor.MyBlog.Core.Category
 					}
 					case "a": {
 						ArticleDAO a = new ArticleDAO();
-						// The blog counter is lowered by the number of entries in the category
-						// before they are deleted, since the count cannot be taken afterwards.
+						// The blog's article counter is lowered by the number of entries in the
+						// category before they are deleted, since the count cannot be taken afterwards.
 						j = a.LoadCount(0, id, "", "");
-						result += b.DeleteFeedBack(categoryVO.BlogID, j);
+						result += b.DeleteArticle(categoryVO.BlogID, j);
 						result += a.DeleteC(id);
 						// Comments are counted after the entries are removed and before the
 						// comments are deleted, and the blog counter is lowered by that number.
@@ -258,7 +258,7 @@ namespace MelraTor.MyBlog.Core.Category
 					case "e": {
 						EssayDAO e = new EssayDAO();
 						j = e.LoadCount(0, id, "", "");
-						result += b.DeleteFeedBack(categoryVO.BlogID, j);
+						result += b.DeleteEssay(categoryVO.BlogID, j);
 						result += e.DeleteC(id);
 						j = f.LoadCount(0, id, 0, "e", "");
 						result += b.DeleteFeedBack(categoryVO.BlogID, j);

@@ -78,6 +78,7 @@ namespace MelraTor.MyBlog.Core.Essay
 				essayVO.Time = dr["Time"].ToString();
 				essayVO.View = Convert.ToInt32(dr["View"].ToString());
 				essayVO.FeedBack = Convert.ToInt32(dr["FeedBack"].ToString());
+				essayVO.CategoryID = Convert.ToInt32(dr["CategoryID"].ToString());
 			}
 
 			dr.Close();

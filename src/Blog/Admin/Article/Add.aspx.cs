@@ -101,11 +101,11 @@ namespace MelraTor.MyBlog.Blog.Admin.Article
 			{
 				BlogVO blog = (BlogVO)Session["Blog"];
 				
-				int entCount = cDAO.LoadCount(blog.BlogID,"e");
+				int entCount = cDAO.LoadCount(blog.BlogID,"a");
 				
 				if(entCount==0)
 				{
-					Page.Response.Redirect("/Error.aspx?flag=noCategory");
+					Page.Response.Redirect("/Error.aspx?flag=noArticleCategory");
 				}
 				else
 				{

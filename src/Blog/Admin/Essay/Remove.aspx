@@ -1,0 +1,1 @@
+<%@ Page language="c#" Codebehind="Remove.aspx.cs" AutoEventWireup="false" Inherits="MelraTor.MyBlog.Blog.Admin.Essay.Remove" %>
