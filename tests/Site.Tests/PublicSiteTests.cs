@@ -1,0 +1,97 @@
+using System;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Site.Tests
+{
+	[Collection("site")]
+	public class PublicSiteTests
+	{
+		static string NewName() => "p" + Guid.NewGuid().ToString("N").Substring(0, 10);
+
+		/// <summary>
+		/// Registers a blogger with one essay category, signed in on the browser given.
+		/// </summary>
+		static (string Name, int BlogID) NewBlogger(Browser browser)
+		{
+			var name = NewName();
+			var blogID = browser.Register(name);
+			browser.AddEssayCategory("日记");
+			return (name, blogID);
+		}
+
+		static int Count(string html, string label) =>
+			int.Parse(Regex.Match(html, label + "：</td><td><span[^>]*>(\\d+)</span>").Groups[1].Value);
+
+		[Fact]
+		public void HomeListsTheNewestEssaysWithTheirBloggersAndTheCounts()
+		{
+			var before = new Browser().Get("/");
+			var first = new Browser();
+			var second = new Browser();
+			var (firstName, firstID) = NewBlogger(first);
+			var (secondName, secondID) = NewBlogger(second);
+			first.AddEssay("首页一 " + firstName, "<p>甲</p>");
+			first.AddEssay("首页二 " + firstName, "<p>乙</p>");
+			second.AddEssay("首页三 " + secondName, "<p>丙</p>");
+
+			var html = new Browser().Get("/");
+			Assert.Matches("首页三 " + secondName + "</a>\\s*<a href=\"/Blog/Blog.aspx\\?BlogID=" + secondID + "\">" + secondName + "</a>", html);
+			Assert.Matches("首页二 " + firstName + "</a>\\s*<a href=\"/Blog/Blog.aspx\\?BlogID=" + firstID + "\">" + firstName + "</a>", html);
+			Assert.True(html.IndexOf("首页三 ") < html.IndexOf("首页二 ") && html.IndexOf("首页二 ") < html.IndexOf("首页一 "));
+			Assert.DoesNotContain("暂无随笔", html);
+			Assert.Equal(Count(before, "博客") + 2, Count(html, "博客"));
+			Assert.Equal(Count(before, "随笔") + 3, Count(html, "随笔"));
+
+			// The top-blog list is ranked by essay count.
+			var counts = Regex.Matches(html, "</a> \\((\\d+)\\)").Select(m => int.Parse(m.Groups[1].Value)).ToList();
+			Assert.Equal(counts.OrderByDescending(c => c), counts);
+			Assert.Contains("BlogID=" + firstID + "\">" + firstName + " blog</a> (2)", html);
+		}
+
+		[Fact]
+		public void SearchFromTheHeaderFindsSubjectsAndContentsOfEveryBlogAndPages()
+		{
+			var key = "雨" + Guid.NewGuid().ToString("N").Substring(0, 6);
+			var first = new Browser();
+			var second = new Browser();
+			NewBlogger(first);
+			NewBlogger(second);
+			first.AddEssay("标题有" + key, "<p>无</p>");
+			for (var i = 1; i <= 10; i++)
+				second.AddEssay("第" + i + "篇", "<p>内容有" + key + "</p>");
+
+			var browser = new Browser();
+			browser.Get("/");
+			var html = browser.Post(("header$search$tbx_key", key), ("header$search$btn_search", "搜索"));
+			Assert.Contains("/Main/Result.aspx", browser.Url.ToString());
+			Assert.Contains("共有11 项查询结果。", html);
+			Assert.Contains("共2页，当前为第1页", html);
+			Assert.Contains("第10篇", html);
+			Assert.DoesNotContain("标题有" + key, html);
+
+			html = browser.PostBack("pager", "2");
+			Assert.Contains("共2页，当前为第2页", html);
+			Assert.Contains("标题有" + key, html);
+			Assert.DoesNotContain("第10篇", html);
+
+			html = browser.Post(("header$search$tbx_key", key + "无"), ("header$search$btn_search", "搜索"));
+			Assert.Contains("共有0 项查询结果。", html);
+		}
+
+		[Fact]
+		public void ViewShowsTheEssay()
+		{
+			var browser = new Browser();
+			var (name, _) = NewBlogger(browser);
+			browser.AddEssay("看 " + name, "<p>正文 " + name + "</p>");
+			var home = browser.Get("/");
+			var essayID = Regex.Match(home, "essayID=(\\d+)\">看 " + name).Groups[1].Value;
+
+			var html = browser.Get("/Main/View.aspx?essayID=" + essayID);
+			Assert.Contains("<h3>看 " + name + "</h3>", html);
+			Assert.Contains("<p>正文 " + name + "</p>", html);
+		}
+	}
+}
