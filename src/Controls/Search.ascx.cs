@@ -40,7 +40,7 @@ namespace MelraTor.MyBlog.Controls
 
 		private void btn_search_Click(object sender, System.EventArgs e)
 		{
-			this.Page.Response.Redirect("/Main/Result.aspx?key="+tbx_key.Text);
+			this.Page.Response.Redirect("/Main/Result.aspx?key="+HttpUtility.UrlEncode(tbx_key.Text));
 		}
 	}
 }

@@ -53,7 +53,7 @@ namespace Site.Tests
 		[Fact]
 		public void SearchFromTheHeaderFindsSubjectsAndContentsOfEveryBlogAndPages()
 		{
-			var key = "雨" + Guid.NewGuid().ToString("N").Substring(0, 6);
+			var key = "雨+" + Guid.NewGuid().ToString("N").Substring(0, 6);
 			var first = new Browser();
 			var second = new Browser();
 			NewBlogger(first);
@@ -80,14 +80,16 @@ namespace Site.Tests
 			Assert.Contains("共有0 项查询结果。", html);
 		}
 
+		static string EssayID(Browser browser, string subject) =>
+			Regex.Match(browser.Get("/"), "essayID=(\\d+)\">" + subject + "<").Groups[1].Value;
+
 		[Fact]
 		public void ViewShowsTheEssay()
 		{
 			var browser = new Browser();
 			var (name, _) = NewBlogger(browser);
 			browser.AddEssay("看 " + name, "<p>正文 " + name + "</p>");
-			var home = browser.Get("/");
-			var essayID = Regex.Match(home, "essayID=(\\d+)\">看 " + name).Groups[1].Value;
+			var essayID = EssayID(browser, "看 " + name);
 
 			var html = browser.Get("/Main/View.aspx?essayID=" + essayID);
 			Assert.Contains("<h3>看 " + name + "</h3>", html);
