@@ -92,7 +92,7 @@ namespace MelraTor.MyBlog.Blog.Admin.Picture
 				else 
 				{
 					//图像路径
-					string imageSaveFolder = Server.MapPath("/") + ConfigurationSettings.AppSettings["ImageSavePath"].ToString() + BlogEntity.BlogID + "\\" + categoryID.SelectedValue + "\\";
+					string imageSaveFolder = Server.MapPath("/") + ConfigurationSettings.AppSettings["ImageSavePath"].ToString() + BlogEntity.BlogID + "/" + categoryID.SelectedValue + "/";
 				
 					int imageThumbWidth = int.Parse(ConfigurationSettings.AppSettings["ImageThumbWidth"]);
 					int imageResizeWidth = int.Parse(ConfigurationSettings.AppSettings["ImageResizeWidth"]);

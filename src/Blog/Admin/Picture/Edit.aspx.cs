@@ -113,7 +113,7 @@ namespace MelraTor.MyBlog.Blog.Admin.Picture
 				PictureVO PictureEntity = pDAO.Load(PictureID);
 
 				//图像路径
-				string imageSaveFolder = Server.MapPath("/") + ConfigurationSettings.AppSettings["ImageSavePath"].ToString() + BlogEntity.BlogID + "\\" + categoryID.SelectedValue + "\\";
+				string imageSaveFolder = Server.MapPath("/") + ConfigurationSettings.AppSettings["ImageSavePath"].ToString() + BlogEntity.BlogID + "/" + categoryID.SelectedValue + "/";
 			
 				int imageThumbWidth = int.Parse(ConfigurationSettings.AppSettings["ImageThumbWidth"]);
 				int imageResizeWidth = int.Parse(ConfigurationSettings.AppSettings["ImageResizeWidth"]);

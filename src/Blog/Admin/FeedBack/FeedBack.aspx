@@ -1,0 +1,18 @@
+<%@ Page language="c#" Codebehind="FeedBack.aspx.cs" AutoEventWireup="false" Inherits="MelraTor.MyBlog.Blog.Admin.FeedBack.FeedBack" %>
+<%@ Register TagPrefix="uc1" TagName="Header1" Src="/Controls/Blog/Header1.ascx" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="AspNetPager" %>
+<html>
+<head><meta charset="utf-8"><title>评论管理</title></head>
+<body>
+<form id="Form1" method="post" runat="server">
+<uc1:Header1 id="header" runat="server" />
+<h3>评论</h3>
+<asp:DataList id="feedbackList" runat="server">
+	<HeaderTemplate><table><tr><th>标题</th><th>分类</th><th>作者</th><th>时间</th><th></th></tr></HeaderTemplate>
+	<ItemTemplate><tr><td><%# DataBinder.Eval(Container.DataItem, "Subject") %></td><td><%# DataBinder.Eval(Container.DataItem, "Category") %></td><td><%# DataBinder.Eval(Container.DataItem, "Username") %></td><td><%# DataBinder.Eval(Container.DataItem, "Time") %></td><td><%# DataBinder.Eval(Container.DataItem, "Remove") %></td></tr></ItemTemplate>
+	<FooterTemplate></table></FooterTemplate>
+</asp:DataList>
+<webdiyer:AspNetPager id="pager" runat="server" OnPageChanged="ChangePage" />
+</form>
+</body>
+</html>

@@ -1,0 +1,18 @@
+<%@ Page language="c#" Codebehind="Edit.aspx.cs" AutoEventWireup="false" Inherits="MelraTor.MyBlog.Blog.Admin.Picture.Category.Edit" %>
+<%@ Register TagPrefix="uc1" TagName="Header1" Src="/Controls/Blog/Header1.ascx" %>
+<html>
+<head><meta charset="utf-8"><title>修改相册</title></head>
+<body>
+<form id="Form1" method="post" runat="server">
+<uc1:Header1 id="header" runat="server" />
+<table>
+	<tr><td colspan="2"><h3>修改相册</h3></td></tr>
+	<tr><td>名称：</td><td><asp:TextBox id="name" runat="server" />
+		<asp:RequiredFieldValidator id="valTitleRequired" runat="server" ControlToValidate="name" ErrorMessage="请输入名称" /></td></tr>
+	<tr><td>描述：</td><td><asp:TextBox id="description" runat="server" TextMode="MultiLine" />
+		<asp:RequiredFieldValidator id="valftbBodyRequired" runat="server" ControlToValidate="description" ErrorMessage="请输入描述" /></td></tr>
+	<tr><td colspan="2"><asp:Button id="editButton" runat="server" Text="修改" /></td></tr>
+</table>
+</form>
+</body>
+</html>
