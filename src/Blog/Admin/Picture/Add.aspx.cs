@@ -189,7 +189,7 @@ namespace MelraTor.MyBlog.Blog.Admin.Picture
 					PictureEntity.CategoryID = Convert.ToInt32(categoryID.SelectedValue);
 					PictureEntity.Subject = subject.Text;
 					PictureEntity.ImageUrl = currentTime;
-					back += pDAO.Insert(PictureEntity);
+					if (back == 0) back = pDAO.Insert(PictureEntity);
 			
 					//判断是否添加成功
 					if (back > 0) Page.Response.Redirect("/Success.aspx?flag=addpicture");

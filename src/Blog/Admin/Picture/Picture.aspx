@@ -18,7 +18,7 @@
 			<asp:DataList id="pictureList" runat="server" RepeatColumns="4">
 				<ItemTemplate><a href="<%# DataBinder.Eval(Container.DataItem, "ImageUrl") %>"><img src="<%# DataBinder.Eval(Container.DataItem, "Image") %>" alt="" /></a><br><%# DataBinder.Eval(Container.DataItem, "Subject") %><br><%# DataBinder.Eval(Container.DataItem, "Edit") %> <%# DataBinder.Eval(Container.DataItem, "Remove") %></ItemTemplate>
 			</asp:DataList>
-			<webdiyer:AspNetPager id="pager" runat="server" OnPageChanged="ChangePage" />
+			<webdiyer:AspNetPager id="pager" runat="server" PageSize="8" OnPageChanged="ChangePage" />
 		</td>
 	</tr>
 </table>

@@ -33,7 +33,7 @@ namespace MelraTor.MyBlog.Blog.Admin.Picture
 					int CategoryID = 0;
 					if (CategoryIDStr!=null) CategoryID = Convert.ToInt32(CategoryIDStr);
 
-					pager.RecordCount = cDAO.LoadCount(BlogEntity.BlogID, "p");
+					pager.RecordCount = pDAO.LoadCount(BlogEntity.BlogID, CategoryID);
 
 					BindData(BlogEntity.BlogID, CategoryID);
 				}

@@ -22,6 +22,7 @@ namespace MelraTor.MyBlog.Blog.Admin.Picture.Category
 				{
 					int CategoryID = Convert.ToInt32(Page.Request.QueryString["CategoryID"]);
 
+					cDAO.path = Server.MapPath("/");
 					int back = cDAO.Delete(CategoryID);
 
 					if (back>0) Page.Response.Redirect("/Success.aspx?flag=delpicturecategory");
