@@ -8,7 +8,7 @@
 <asp:DataList id="pictureList" runat="server" RepeatColumns="4">
 	<ItemTemplate><a href="<%# DataBinder.Eval(Container.DataItem, "ImageUrl") %>"><img src="<%# DataBinder.Eval(Container.DataItem, "Image") %>" alt="" /></a><br><%# DataBinder.Eval(Container.DataItem, "Subject") %></ItemTemplate>
 </asp:DataList>
-<webdiyer:AspNetPager id="pager" runat="server" OnPageChanged="ChangePage" />
+<webdiyer:AspNetPager id="pager" runat="server" PageSize="8" OnPageChanged="ChangePage" />
 </form>
 </body>
 </html>
