@@ -32,6 +32,7 @@ namespace Site.Tests
 			Assert.False(Directory.Exists(folder));
 
 			// the blogger's session still names the blog: its categories are gone
+			Assert.DoesNotContain("要删的随笔", blogger.Get("/Blog/Admin/Essay/Essay.aspx"));
 			Assert.DoesNotContain("杂记", blogger.Get("/Blog/Admin/Essay/Add.aspx"));
 			Assert.DoesNotContain("友链", blogger.Get("/Blog/Admin/Href/Category/Category.aspx"));
 		}
