@@ -8,9 +8,7 @@
 <uc1:Header1 id="header" runat="server" />
 <h3>评论</h3>
 <asp:DataList id="feedbackList" runat="server">
-	<HeaderTemplate><table><tr><th>标题</th><th>分类</th><th>作者</th><th>时间</th><th></th></tr></HeaderTemplate>
-	<ItemTemplate><tr><td><%# DataBinder.Eval(Container.DataItem, "Subject") %></td><td><%# DataBinder.Eval(Container.DataItem, "Category") %></td><td><%# DataBinder.Eval(Container.DataItem, "Username") %></td><td><%# DataBinder.Eval(Container.DataItem, "Time") %></td><td><%# DataBinder.Eval(Container.DataItem, "Remove") %></td></tr></ItemTemplate>
-	<FooterTemplate></table></FooterTemplate>
+	<ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Subject") %> &nbsp; <%# DataBinder.Eval(Container.DataItem, "Category") %> &nbsp; <%# DataBinder.Eval(Container.DataItem, "Username") %> &nbsp; <%# DataBinder.Eval(Container.DataItem, "Time") %> &nbsp; <%# DataBinder.Eval(Container.DataItem, "Remove") %></ItemTemplate>
 </asp:DataList>
 <webdiyer:AspNetPager id="pager" runat="server" OnPageChanged="ChangePage" />
 </form>

@@ -16,9 +16,7 @@
 		<td valign="top">
 			<h3>链接</h3>
 			<asp:DataList id="hrefList" runat="server">
-				<HeaderTemplate><table><tr><th>名称</th><th>地址</th><th>分类</th><th></th><th></th></tr></HeaderTemplate>
-				<ItemTemplate><tr><td><%# DataBinder.Eval(Container.DataItem, "Name") %></td><td><%# DataBinder.Eval(Container.DataItem, "Url") %></td><td><%# DataBinder.Eval(Container.DataItem, "Category") %></td><td><%# DataBinder.Eval(Container.DataItem, "Edit") %></td><td><%# DataBinder.Eval(Container.DataItem, "Remove") %></td></tr></ItemTemplate>
-				<FooterTemplate></table></FooterTemplate>
+				<ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Name") %> &nbsp; <%# DataBinder.Eval(Container.DataItem, "Url") %> &nbsp; <%# DataBinder.Eval(Container.DataItem, "Category") %> &nbsp; <%# DataBinder.Eval(Container.DataItem, "Edit") %> &nbsp; <%# DataBinder.Eval(Container.DataItem, "Remove") %></ItemTemplate>
 			</asp:DataList>
 			<webdiyer:AspNetPager id="pager" runat="server" OnPageChanged="ChangePage" />
 		</td>

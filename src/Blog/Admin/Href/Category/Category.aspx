@@ -8,9 +8,7 @@
 <uc1:Header1 id="header" runat="server" />
 <h3>链接分类</h3>
 <asp:DataList id="categoryList" runat="server">
-	<HeaderTemplate><table><tr><th>名称</th><th>描述</th><th></th><th></th></tr></HeaderTemplate>
-	<ItemTemplate><tr><td><%# DataBinder.Eval(Container.DataItem, "Name") %></td><td><%# DataBinder.Eval(Container.DataItem, "Description") %></td><td><%# DataBinder.Eval(Container.DataItem, "Edit") %></td><td><%# DataBinder.Eval(Container.DataItem, "Remove") %></td></tr></ItemTemplate>
-	<FooterTemplate></table></FooterTemplate>
+	<ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Name") %> &nbsp; <%# DataBinder.Eval(Container.DataItem, "Description") %> &nbsp; <%# DataBinder.Eval(Container.DataItem, "Edit") %> &nbsp; <%# DataBinder.Eval(Container.DataItem, "Remove") %></ItemTemplate>
 </asp:DataList>
 <webdiyer:AspNetPager id="pager" runat="server" OnPageChanged="ChangePage" />
 </form>
