@@ -52,5 +52,27 @@ namespace Site.Tests
 			Assert.Contains("登录成功", html);
 			Assert.Contains("/Admin/Blog.aspx", html);
 		}
+
+		[Fact]
+		public void EnterMyBlogRoutesBySessionAndAct()
+		{
+			var browser = new Browser();
+			browser.Get("/EnterMyBlog.aspx");
+			Assert.Equal("/Login.aspx", browser.Url.AbsolutePath);
+
+			var blogID = browser.Register(NewName());
+			browser.AddEssayCategory("日记");
+			browser.Get("/EnterMyBlog.aspx");
+			Assert.Equal("/Blog/Blog.aspx?BlogID=" + blogID, browser.Url.PathAndQuery);
+			browser.Get("/EnterMyBlog.aspx?Act=1");
+			Assert.Equal("/Blog/Admin/Essay/Add.aspx", browser.Url.AbsolutePath);
+			// No article category yet: the article add page itself sends the blogger on to add one.
+			browser.Get("/EnterMyBlog.aspx?Act=2");
+			Assert.Equal("/Error.aspx?flag=noArticleCategory", browser.Url.PathAndQuery);
+
+			browser.Get("/Logout.aspx");
+			browser.Get("/EnterMyBlog.aspx");
+			Assert.Equal("/Login.aspx", browser.Url.AbsolutePath);
+		}
 	}
 }
