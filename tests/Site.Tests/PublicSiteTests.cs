@@ -95,5 +95,36 @@ namespace Site.Tests
 			Assert.Contains("<h3>看 " + name + "</h3>", html);
 			Assert.Contains("<p>正文 " + name + "</p>", html);
 		}
+
+		[Fact]
+		public void RankingsByViewsAndByComments()
+		{
+			var browser = new Browser();
+			var (name, blogID) = NewBlogger(browser);
+			browser.AddEssay("多看 " + name, "<p>甲</p>");
+			browser.AddEssay("多评 " + name, "<p>乙</p>");
+			var read = "/Blog/View.aspx?BlogID=" + blogID + "&essayID=" + EssayID(browser, "多看 " + name);
+			var talked = "/Blog/View.aspx?BlogID=" + blogID + "&essayID=" + EssayID(browser, "多评 " + name);
+			var comments = Count(browser.Get("/"), "评论");
+			var visitor = new Browser();
+			visitor.Get(read);
+			visitor.Get(read);
+			visitor.Get(read);
+			visitor.Post(("subject", "re"), ("username", "访客"), ("url", "http://example.com"), ("content", "好"), ("addButton", "提交"));
+			visitor.Get(talked);
+			visitor.Post(("subject", "re"), ("username", "访客"), ("url", "http://example.com"), ("content", "一"), ("addButton", "提交"));
+			visitor.Post(("subject", "re"), ("username", "访客"), ("url", "http://example.com"), ("content", "二"), ("addButton", "提交"));
+
+			var html = visitor.Get("/Main/TopList.aspx");
+			Assert.Contains("阅读排行", html);
+			Assert.Matches("多看 " + name + "</a>[^<]*<a[^>]*>" + name + "</a>\\s*阅读\\(3\\) 评论\\(1\\)", html);
+			Assert.True(html.IndexOf("多看 " + name) < html.IndexOf("多评 " + name));
+			Assert.Equal(comments + 3, Count(html, "评论"));
+
+			html = visitor.Get("/Main/TopList.aspx?id=1");
+			Assert.Contains("评论排行", html);
+			Assert.Matches("多评 " + name + "</a>[^<]*<a[^>]*>" + name + "</a>\\s*阅读\\(1\\) 评论\\(2\\)", html);
+			Assert.True(html.IndexOf("多评 " + name) < html.IndexOf("多看 " + name));
+		}
 	}
 }
