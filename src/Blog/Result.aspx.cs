@@ -34,7 +34,7 @@ namespace MelraTor.MyBlog.Blog{
 			string key = this.Page.Request.QueryString["key"];
 			if(!this.Page.IsPostBack)
 			{
-				this.pager.RecordCount = this.eDAO.LoadCount(0,0,key,"");
+				this.pager.RecordCount = this.eDAO.LoadCount(BlogID,0,key,"");
 				title.Text = "搜索结果<div style=\"font-size:14px;font-weight:normal;line-height:150%\">&nbsp;查询关键词：<font color=\"red\">"+HttpUtility.HtmlEncode(key)+"</font>&nbsp;共有"+pager.RecordCount+" 项查询结果。</div>";
 				BindData(BlogID,key);
 			}

@@ -107,6 +107,7 @@ namespace MelraTor.MyBlog.Blog{
 
 		private void addButton_Click(object sender, System.EventArgs e)
 		{
+			if(!this.Page.IsValid) return;
 			int EssayID = Convert.ToInt32(this.Page.Request.QueryString["essayID"]);
 			EssayVO evo = eDAO.Load(EssayID);
 

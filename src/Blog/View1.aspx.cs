@@ -105,6 +105,7 @@ namespace MelraTor.MyBlog.Blog
 
 		private void addButton_Click(object sender, System.EventArgs e)
 		{
+			if(!this.Page.IsValid) return;
 			int ArticleID = Convert.ToInt32(this.Page.Request.QueryString["articleID"]);
 			ArticleVO vo = aDAO.Load(ArticleID);
 			FeedBackVO fvo = new FeedBackVO();

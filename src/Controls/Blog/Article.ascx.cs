@@ -28,7 +28,7 @@ namespace MelraTor.MyBlog.Controls.Blog
 			ds.Tables[0].Columns.Add("CategoryStr");
 			for (int i=0;i<ds.Tables[0].Rows.Count;i++)
 			{
-				ds.Tables[0].Rows[i]["CategoryStr"] = "<a href=\"Article.aspx?BlogID=" + BlogID 
+				ds.Tables[0].Rows[i]["CategoryStr"] = "<a href=\"Default.aspx?BlogID=" + BlogID 
 					+ "&CategoryID=" + ds.Tables[0].Rows[i]["CategoryID"].ToString()
 					+ "\">"+ds.Tables[0].Rows[i]["Name"].ToString()
 					+"&nbsp;("+aDAO.LoadCount(BlogID,Convert.ToInt32(ds.Tables[0].Rows[i]["CategoryID"].ToString()),"","")+")"
@@ -45,7 +45,7 @@ namespace MelraTor.MyBlog.Controls.Blog
 			ds2.Tables[0].Columns.Add("Doc");
 			for (int i=0;i<ds2.Tables[0].Rows.Count;i++)
 			{
-				ds2.Tables[0].Rows[i]["Doc"] = "<a href=\"Article.aspx?BlogID=" + BlogID 
+				ds2.Tables[0].Rows[i]["Doc"] = "<a href=\"Default.aspx?BlogID=" + BlogID 
 					+ "&Doc=" + ds2.Tables[0].Rows[i]["Time"].ToString()
 					+ "\">"+ds2.Tables[0].Rows[i]["Time"].ToString().Substring(0,4)+"年"+Convert.ToInt32(ds2.Tables[0].Rows[i]["Time"].ToString().Substring(5))
 					+"月&nbsp;("+ds2.Tables[0].Rows[i]["Count"].ToString()+")"
