@@ -92,7 +92,7 @@ namespace MelraTor.MyBlog.Blog.Admin.Picture
 				else 
 				{
 					//图像路径
-					string imageSaveFolder = Server.MapPath("/") + ConfigurationSettings.AppSettings["ImageSavePath"].ToString() + BlogEntity.BlogID + "\\" + categoryID.SelectedValue + "\\";
+					string imageSaveFolder = Server.MapPath("/") + ConfigurationSettings.AppSettings["ImageSavePath"].ToString() + BlogEntity.BlogID + "/" + categoryID.SelectedValue + "/";
 				
 					int imageThumbWidth = int.Parse(ConfigurationSettings.AppSettings["ImageThumbWidth"]);
 					int imageResizeWidth = int.Parse(ConfigurationSettings.AppSettings["ImageResizeWidth"]);
@@ -189,7 +189,7 @@ namespace MelraTor.MyBlog.Blog.Admin.Picture
 					PictureEntity.CategoryID = Convert.ToInt32(categoryID.SelectedValue);
 					PictureEntity.Subject = subject.Text;
 					PictureEntity.ImageUrl = currentTime;
-					back += pDAO.Insert(PictureEntity);
+					if (back == 0) back = pDAO.Insert(PictureEntity);
 			
 					//判断是否添加成功
 					if (back > 0) Page.Response.Redirect("/Success.aspx?flag=addpicture");
