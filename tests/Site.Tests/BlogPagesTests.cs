@@ -7,41 +7,154 @@ namespace Site.Tests
 	[Collection("site")]
 	public class BlogPagesTests
 	{
+		static string NewName() => "b" + Guid.NewGuid().ToString("N").Substring(0, 10);
+
 		/// <summary>
-		/// A new blog (signed in) with one essay category; gives the BlogID.
+		/// A new blog (its blogger signed in) with one essay category and the given essays; gives the BlogID.
 		/// </summary>
-		static int NewBlog(Browser browser, string name = null)
+		static int NewBlog(Browser browser, params string[] essays)
 		{
-			var blogID = browser.Register(name ?? "b" + Guid.NewGuid().ToString("N").Substring(0, 10));
+			var blogID = browser.Register(NewName());
 			browser.AddEssayCategory("日记");
+			foreach (var subject in essays) browser.AddEssay(subject, "<p>" + subject + " 正文</p>");
 			return blogID;
 		}
 
-		static int EssayID(Browser browser, int blogID, string subject)
+		static string Id(string html, string key, string subject) =>
+			Regex.Match(html, key + "=(\\d+)\"[^<]*>" + subject + "<").Groups[1].Value;
+
+		static int Count(string html, string pattern) => Regex.Matches(html, pattern).Count;
+
+		[Fact]
+		public void TheBlogHomeGroupsEssaysByDayWithTheSideControls()
 		{
-			browser.Get("/Blog/Blog.aspx?BlogID=" + blogID);
-			return int.Parse(Regex.Match(browser.Html, "essayID=(\\d+)[^<]*>" + subject + "<").Groups[1].Value);
+			// Essays store the time they are added, so both fall on today.
+			var browser = new Browser();
+			var blogID = NewBlog(browser, "早上", "晚上");
+			var now = DateTime.Now;
+			var html = new Browser().Get("/Blog/Blog.aspx?BlogID=" + blogID);
+			Assert.Equal(1, Count(html, "_times_\\d+\" href=\"Essay.aspx\\?BlogID=" + blogID + "&amp;year=" + now.Year + "&amp;month=" + now.Month + "&amp;day=" + now.Day + "\">" + now.ToString("yyyy-MM-dd") + "<"));
+			Assert.Matches("_times_.*早上.*晚上|_times_.*晚上.*早上", html.Replace("\n", " "));
+			Assert.Contains("<span id=\"header_essayCount\">2</span>", html);
+			Assert.Contains("<a href=\"/Login.aspx\">登录</a>", html);
+			Assert.Contains("<a href=Essay.aspx?BlogID=" + blogID + "&year=" + now.Year + "&month=" + now.Month + "&day=" + now.Day + " ", html);
+			Assert.Matches("CategoryID=\\d+\">日记&nbsp;\\(2\\)</a>", html);
+			Assert.Contains("Essay.aspx?BlogID=" + blogID + "&Doc=" + now.ToString("yyyy-MM") + "\">" + now.Year + "年" + now.Month + "月", html);
+			Assert.Contains("暂无分类", html);
+		}
+
+		[Fact]
+		public void CategoryAndMonthListsArePaged()
+		{
+			var browser = new Browser();
+			var subjects = new string[11];
+			for (var i = 0; i < subjects.Length; i++) subjects[i] = "篇" + i;
+			var blogID = NewBlog(browser, subjects);
+			var home = browser.Get("/Blog/Blog.aspx?BlogID=" + blogID);
+			foreach (var link in new[] { "CategoryID=\\d+", "Doc=[\\d-]+" })
+			{
+				var page = browser.Get("/Blog/" + Regex.Match(home, "Essay.aspx\\?BlogID=" + blogID + "&" + link).Value);
+				Assert.Equal(10, Count(page, "essayID=\\d+\">篇"));
+				Assert.Contains(">篇10<", page);
+				Assert.DoesNotContain(">篇0<", page);
+				page = browser.PostBack("pager", "2");
+				Assert.Equal(1, Count(page, "essayID=\\d+\">篇"));
+				Assert.Contains(">篇0<", page);
+			}
 		}
 
 		[Fact]
 		public void ViewingAnEssayCountsAViewAndTakesAComment()
 		{
 			var browser = new Browser();
-			var blogID = NewBlog(browser);
-			browser.AddEssay("看雨", "<p>雨天</p>");
-			var essayID = EssayID(browser, blogID, "看雨");
+			var blogID = NewBlog(browser, "看雨");
+			var view = "/Blog/View.aspx?BlogID=" + blogID + "&essayID=" + Id(browser.Get("/Blog/Blog.aspx?BlogID=" + blogID), "essayID", "看雨");
 			var visitor = new Browser();
-			visitor.Get("/Blog/View.aspx?BlogID=" + blogID + "&essayID=" + essayID);
-			Assert.Contains("<p>雨天</p>", visitor.Html);
+			Assert.Contains("<p>看雨 正文</p>", visitor.Get(view));
 			Assert.Contains("阅读(<span id=\"lbl_view\">0</span>)", visitor.Html);
-			visitor.Get("/Blog/View.aspx?BlogID=" + blogID + "&essayID=" + essayID);
-			Assert.Contains("阅读(<span id=\"lbl_view\">1</span>)", visitor.Html);
+			Assert.Contains("阅读(<span id=\"lbl_view\">1</span>)", visitor.Get(view));
 
 			visitor.Post(("subject", "re:看雨"), ("username", "路人"), ("url", "http://example.com/"), ("content", "写得好"), ("addButton", "提交"));
 			Assert.Contains("写得好", visitor.Html);
 			Assert.Contains("<a href=\"http://example.com/\" target=\"_blank\">路人</a>", visitor.Html);
 			Assert.Contains("评论(<span id=\"lbl_feedback\">1</span>)", visitor.Html);
+			Assert.Contains("<span id=\"header_feedBackCount\">1</span>", visitor.Html);
 			Assert.Contains("阅读(<span id=\"lbl_view\">2</span>)", visitor.Html);
+
+			// Only an http(s) address becomes a link.
+			visitor.Get(view);
+			visitor.Post(("subject", "re"), ("username", "坏人"), ("url", "javascript:alert(1)"), ("content", "嗯"), ("addButton", "提交"));
+			Assert.Contains("嗯", visitor.Html);
+			Assert.DoesNotContain("javascript:alert", visitor.Html);
+		}
+
+		[Fact]
+		public void ACommentWithAnEmptyRequiredFieldIsNotPosted()
+		{
+			var browser = new Browser();
+			var blogID = NewBlog(browser, "空");
+			browser.Get("/Blog/View.aspx?BlogID=" + blogID + "&essayID=" + Id(browser.Get("/Blog/Blog.aspx?BlogID=" + blogID), "essayID", "空"));
+			browser.Post(("subject", "re"), ("username", ""), ("url", "http://example.com/"), ("content", "无名"), ("addButton", "提交"));
+			Assert.Contains("请输入姓名", browser.Html);
+			Assert.Contains("评论(<span id=\"lbl_feedback\">0</span>)", browser.Get(browser.Url.PathAndQuery));
+			Assert.DoesNotContain("无名", browser.Html);
+		}
+
+		[Fact]
+		public void ViewingAnArticleCountsAViewAndTakesAComment()
+		{
+			var browser = new Browser();
+			var blogID = browser.Register(NewName());
+			browser.Get("/Blog/Admin/Article/Category/Add.aspx");
+			browser.Post(("name", "技术"), ("description", "技术"), ("addButton", "添加"));
+			browser.Get("/Blog/Admin/Article/Add.aspx");
+			browser.Post(("subject", "长文"), ("content", "<p>长文正文</p>"), ("addButton", "添加"));
+			var home = browser.Get("/Blog/Blog.aspx?BlogID=" + blogID);
+			var list = browser.Get("/Blog/" + Regex.Match(home, "Default.aspx\\?BlogID=" + blogID + "&CategoryID=\\d+").Value);
+
+			var view = "/Blog/View1.aspx?BlogID=" + blogID + "&articleID=" + Id(list, "articleID", "长文");
+			Assert.Contains("<p>长文正文</p>", browser.Get(view));
+			Assert.Contains("阅读(<span id=\"lbl_view\">1</span>)", browser.Get(view));
+			browser.Post(("subject", "re:长文"), ("username", "读者"), ("url", "http://example.com/"), ("content", "受教了"), ("addButton", "提交"));
+			Assert.Contains("受教了", browser.Html);
+			Assert.Contains("评论(<span id=\"lbl_feedback\">1</span>)", browser.Html);
+		}
+
+		[Fact]
+		public void SearchListsAndCountsThisBlogsMatchesOnly()
+		{
+			NewBlog(new Browser(), "别家 大雨");
+			var browser = new Browser();
+			var blogID = NewBlog(browser, "大雨", "晴天", "小雨");
+			browser.Get("/Blog/Blog.aspx?BlogID=" + blogID);
+			browser.Post(("search$key", "雨"), ("search$searchbutton", "搜索"));
+			Assert.Contains("共有2 项查询结果", browser.Html);
+			Assert.Equal(2, Count(browser.Html, "essayID=\\d+\">"));
+			Assert.Contains(">大雨<", browser.Html);
+			Assert.DoesNotContain("晴天", browser.Html);
+		}
+
+		[Fact]
+		public void AnAccountEditToATakenNameIsRefused()
+		{
+			var taken = NewName();
+			new Browser().Register(taken);
+			var browser = new Browser();
+			browser.Register(NewName());
+			browser.Get("/Blog/EditInfo.aspx");
+			browser.Post(("username", taken), ("name", "x"), ("email", "x@example.com"), ("entryNum", "10"), ("editButton", "修改"));
+			Assert.Contains("账户信息修改失败", browser.Html);
+			Assert.Contains("该帐户已被占用", browser.Html);
+		}
+
+		[Fact]
+		public void APasswordChangeWithAWrongOldPasswordFails()
+		{
+			var browser = new Browser();
+			browser.Register(NewName());
+			browser.Get("/Blog/EditPass.aspx");
+			browser.Post(("oldpassword", "wrong"), ("password", "new"), ("password1", "new"), ("editButton", "修改"));
+			Assert.Contains("旧密码错误", browser.Html);
 		}
 	}
 }
