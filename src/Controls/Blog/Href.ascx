@@ -4,7 +4,7 @@
 	<ItemTemplate>
 		<b><%# DataBinder.Eval(Container.DataItem, "Cname") %></b>
 		<asp:DataList id="LinkList" runat="server" DataSource='<%# ((DataRowView)Container.DataItem).CreateChildView("hrefRelation") %>'>
-			<ItemTemplate><a href="<%# DataBinder.Eval(Container.DataItem, "Url") %>" target="_blank"><%# DataBinder.Eval(Container.DataItem, "Name") %></a></ItemTemplate>
+			<ItemTemplate><a href="http://<%# DataBinder.Eval(Container.DataItem, "Url") %>" target="_blank"><%# DataBinder.Eval(Container.DataItem, "Name") %></a></ItemTemplate>
 		</asp:DataList>
 	</ItemTemplate>
 </asp:DataList>
