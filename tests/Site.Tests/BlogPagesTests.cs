@@ -31,6 +31,12 @@ namespace Site.Tests
 			// Essays store the time they are added, so both fall on today.
 			var browser = new Browser();
 			var blogID = NewBlog(browser, "早上", "晚上");
+			browser.Get("/Blog/Admin/Href/Category/Add.aspx");
+			browser.Post(("name", "朋友"), ("description", "朋友"), ("addButton", "添加"));
+			browser.Get("/Blog/Admin/Href/Add.aspx");
+			browser.Post(("name", "例子"), ("url", "example.com"), ("addButton", "添加"));
+			browser.Get("/Blog/Admin/Picture/Category/Add.aspx");
+			browser.Post(("name", "旅行"), ("description", "旅行"), ("addButton", "添加"));
 			var now = DateTime.Now;
 			var html = new Browser().Get("/Blog/Blog.aspx?BlogID=" + blogID);
 			Assert.Equal(1, Count(html, "_times_\\d+\" href=\"Essay.aspx\\?BlogID=" + blogID + "&amp;year=" + now.Year + "&amp;month=" + now.Month + "&amp;day=" + now.Day + "\">" + now.ToString("yyyy-MM-dd") + "<"));
@@ -41,6 +47,8 @@ namespace Site.Tests
 			Assert.Matches("CategoryID=\\d+\">日记&nbsp;\\(2\\)</a>", html);
 			Assert.Contains("Essay.aspx?BlogID=" + blogID + "&Doc=" + now.ToString("yyyy-MM") + "\">" + now.Year + "年" + now.Month + "月", html);
 			Assert.Contains("暂无分类", html);
+			Assert.Matches("<b>朋友</b>\\s*<table[^>]*>\\s*<tr>\\s*<td><a href=\"http://example.com\" target=\"_blank\">例子</a>", html);
+			Assert.Matches("Photo.aspx\\?BlogID=" + blogID + "&CategoryID=\\d+\">旅行&nbsp;\\(0\\)</a>", html);
 		}
 
 		[Fact]
