@@ -96,9 +96,10 @@ namespace Site.Tests
 		}
 
 		[Fact]
-		public void RemovingACategoryRemovesItsEssays()
+		public void RemovingACategoryRemovesItsEssaysAndLowersTheEssayCount()
 		{
-			var browser = NewBlogger();
+			var browser = new Browser();
+			var blogID = browser.Register("e" + Guid.NewGuid().ToString("N").Substring(0, 10));
 			browser.AddEssayCategory("甲");
 			browser.AddEssayCategory("乙");
 			var list = browser.Get(Admin + "Essay.aspx");
@@ -111,6 +112,9 @@ namespace Site.Tests
 			list = browser.Get(Admin + "Essay.aspx");
 			Assert.DoesNotContain("甲", list);
 			Assert.Contains("乙一 |", list);
+			var home = browser.Get("/Blog/Blog.aspx?BlogID=" + blogID);
+			Assert.Contains("<span id=\"header_essayCount\">1</span>", home);
+			Assert.Contains("<span id=\"header_feedBackCount\">0</span>", home);
 		}
 
 		[Fact]
