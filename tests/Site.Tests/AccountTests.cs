@@ -6,12 +6,10 @@ namespace Site.Tests
 	[Collection("site")]
 	public class AccountTests
 	{
-		static string NewName() => "u" + Guid.NewGuid().ToString("N").Substring(0, 10);
-
 		[Fact]
 		public void RegisterThenLogIn()
 		{
-			var name = NewName();
+			var name = Browser.NewName();
 			var browser = new Browser();
 			var blogID = browser.Register(name);
 			Assert.Contains("博客注册成功", browser.Html);
@@ -26,7 +24,7 @@ namespace Site.Tests
 		[Fact]
 		public void ATakenNameIsRefused()
 		{
-			var name = NewName();
+			var name = Browser.NewName();
 			new Browser().Register(name);
 			var browser = new Browser();
 			browser.Get("/Register.aspx");
@@ -38,7 +36,7 @@ namespace Site.Tests
 		[Fact]
 		public void AWrongPasswordFails()
 		{
-			var name = NewName();
+			var name = Browser.NewName();
 			new Browser().Register(name);
 			var html = new Browser().LogIn(name, "wrong");
 			Assert.Contains("登录失败", html);
@@ -60,7 +58,7 @@ namespace Site.Tests
 			browser.Get("/EnterMyBlog.aspx");
 			Assert.Equal("/Login.aspx", browser.Url.AbsolutePath);
 
-			var blogID = browser.Register(NewName());
+			var blogID = browser.Register(Browser.NewName());
 			browser.AddEssayCategory("日记");
 			browser.Get("/EnterMyBlog.aspx");
 			Assert.Equal("/Blog/Blog.aspx?BlogID=" + blogID, browser.Url.PathAndQuery);

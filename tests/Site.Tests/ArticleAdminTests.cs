@@ -24,7 +24,7 @@ namespace Site.Tests
 		public void ArticlesAndTheirCategoriesAreManaged()
 		{
 			var browser = new Browser();
-			browser.Register("a" + Guid.NewGuid().ToString("N").Substring(0, 10));
+			browser.Register(Browser.NewName());
 			Assert.Contains("当前没有任何分类", browser.Get(Admin + "Add.aspx"));
 			Assert.Contains("href=\"/Blog/Admin/Article/Category/Add.aspx\"", browser.Html);
 

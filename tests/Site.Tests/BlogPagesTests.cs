@@ -7,14 +7,12 @@ namespace Site.Tests
 	[Collection("site")]
 	public class BlogPagesTests
 	{
-		static string NewName() => "b" + Guid.NewGuid().ToString("N").Substring(0, 10);
-
 		/// <summary>
 		/// A new blog (its blogger signed in) with one essay category and the given essays; gives the BlogID.
 		/// </summary>
 		static int NewBlog(Browser browser, params string[] essays)
 		{
-			var blogID = browser.Register(NewName());
+			var blogID = browser.Register(Browser.NewName());
 			browser.AddEssayCategory("日记");
 			foreach (var subject in essays) browser.AddEssay(subject, "<p>" + subject + " 正文</p>");
 			return blogID;
@@ -112,7 +110,7 @@ namespace Site.Tests
 		public void ViewingAnArticleCountsAViewAndTakesAComment()
 		{
 			var browser = new Browser();
-			var blogID = browser.Register(NewName());
+			var blogID = browser.Register(Browser.NewName());
 			browser.Get("/Blog/Admin/Article/Category/Add.aspx");
 			browser.Post(("name", "技术"), ("description", "技术"), ("addButton", "添加"));
 			browser.Get("/Blog/Admin/Article/Add.aspx");
@@ -145,10 +143,10 @@ namespace Site.Tests
 		[Fact]
 		public void AnAccountEditToATakenNameIsRefused()
 		{
-			var taken = NewName();
+			var taken = Browser.NewName();
 			new Browser().Register(taken);
 			var browser = new Browser();
-			browser.Register(NewName());
+			browser.Register(Browser.NewName());
 			browser.Get("/Blog/EditInfo.aspx");
 			browser.Post(("username", taken), ("name", "x"), ("email", "x@example.com"), ("entryNum", "10"), ("editButton", "修改"));
 			Assert.Contains("账户信息修改失败", browser.Html);
@@ -159,7 +157,7 @@ namespace Site.Tests
 		public void APasswordChangeWithAWrongOldPasswordFails()
 		{
 			var browser = new Browser();
-			browser.Register(NewName());
+			browser.Register(Browser.NewName());
 			browser.Get("/Blog/EditPass.aspx");
 			browser.Post(("oldpassword", "wrong"), ("password", "new"), ("password1", "new"), ("editButton", "修改"));
 			Assert.Contains("旧密码错误", browser.Html);

@@ -12,7 +12,7 @@ namespace Site.Tests
 		static Browser NewBlogger()
 		{
 			var browser = new Browser();
-			browser.Register("e" + Guid.NewGuid().ToString("N").Substring(0, 10));
+			browser.Register(Browser.NewName());
 			return browser;
 		}
 
@@ -99,7 +99,7 @@ namespace Site.Tests
 		public void RemovingACategoryRemovesItsEssaysAndLowersTheEssayCount()
 		{
 			var browser = new Browser();
-			var blogID = browser.Register("e" + Guid.NewGuid().ToString("N").Substring(0, 10));
+			var blogID = browser.Register(Browser.NewName());
 			browser.AddEssayCategory("甲");
 			browser.AddEssayCategory("乙");
 			var list = browser.Get(Admin + "Essay.aspx");

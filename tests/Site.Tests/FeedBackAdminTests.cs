@@ -13,7 +13,7 @@ namespace Site.Tests
 		public void CommentsAreListedViewedAndRemovedWithTheirCounters()
 		{
 			var blogger = new Browser();
-			var name = "f" + Guid.NewGuid().ToString("N").Substring(0, 10);
+			var name = Browser.NewName();
 			var blogID = blogger.Register(name);
 			blogger.AddEssayCategory("读书");
 			blogger.AddEssay("一本书", "<p>书评</p>");

@@ -27,7 +27,7 @@ namespace Site.Tests
 
 		static (int BlogID, string Album, string Folder) NewAlbum(Browser b)
 		{
-			var blogID = b.Register("p" + Guid.NewGuid().ToString("N").Substring(0, 10));
+			var blogID = b.Register(Browser.NewName());
 			b.Get("/Blog/Admin/Picture/Category/Add.aspx");
 			Assert.Contains("相册添加成功", b.Post(("name", "旅行"), ("description", "旅行照片"), ("addButton", "添加")));
 			var album = Id(b.Get("/Blog/Admin/Picture/Category/Category.aspx"), "CategoryID");
@@ -38,7 +38,7 @@ namespace Site.Tests
 		public void LinksAndLinkCategories()
 		{
 			var b = new Browser();
-			b.Register("h" + Guid.NewGuid().ToString("N").Substring(0, 10));
+			b.Register(Browser.NewName());
 			b.Get("/Blog/Admin/Href/Category/Add.aspx");
 			Assert.Contains("链接分类添加成功", b.Post(("name", "朋友"), ("description", "朋友们"), ("addButton", "添加")));
 			var category = Id(b.Get("/Blog/Admin/Href/Category/Category.aspx"), "CategoryID");

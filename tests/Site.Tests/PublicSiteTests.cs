@@ -8,14 +8,12 @@ namespace Site.Tests
 	[Collection("site")]
 	public class PublicSiteTests
 	{
-		static string NewName() => "p" + Guid.NewGuid().ToString("N").Substring(0, 10);
-
 		/// <summary>
 		/// Registers a blogger with one essay category, signed in on the browser given.
 		/// </summary>
 		static (string Name, int BlogID) NewBlogger(Browser browser)
 		{
-			var name = NewName();
+			var name = Browser.NewName();
 			var blogID = browser.Register(name);
 			browser.AddEssayCategory("日记");
 			return (name, blogID);

@@ -92,6 +92,11 @@ namespace Site.Tests
 		}
 
 		/// <summary>
+		/// A user name no other test uses.
+		/// </summary>
+		public static string NewName() => "u" + Guid.NewGuid().ToString("N").Substring(0, 10);
+
+		/// <summary>
 		/// Registers a blogger (signed in after it) and gives the new BlogID.
 		/// </summary>
 		public int Register(string username, string password = "secret")

@@ -12,7 +12,7 @@ namespace Site.Tests
 		public void AdministratorDeletesABlogWithEverythingItOwns()
 		{
 			var blogger = new Browser();
-			var name = "d" + Guid.NewGuid().ToString("N").Substring(0, 10);
+			var name = Browser.NewName();
 			var blogID = blogger.Register(name);
 			blogger.AddEssayCategory("杂记");
 			Assert.Contains("随笔添加成功", blogger.AddEssay("要删的随笔", "内容"));
@@ -41,7 +41,7 @@ namespace Site.Tests
 		public void OnlyTheAdministratorGetsTheSiteAdminPages()
 		{
 			var blogger = new Browser();
-			blogger.Register("n" + Guid.NewGuid().ToString("N").Substring(0, 10));
+			blogger.Register(Browser.NewName());
 			foreach (var page in new[] { "/Admin/Blog.aspx", "/Admin/EditInfo.aspx", "/Admin/EditPass.aspx" })
 			{
 				blogger.Get(page);
