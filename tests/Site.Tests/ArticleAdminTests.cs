@@ -8,13 +8,13 @@ namespace Site.Tests
 	{
 		const string Admin = "/Blog/Admin/Article/";
 
-		static string AddCategory(Browser browser, string name)
+		internal static string AddCategory(Browser browser, string name)
 		{
 			browser.Get(Admin + "Category/Add.aspx");
 			return browser.Post(("name", name), ("description", name), ("addButton", "添加"));
 		}
 
-		static string AddArticle(Browser browser, string subject)
+		internal static string AddArticle(Browser browser, string subject)
 		{
 			browser.Get(Admin + "Add.aspx");
 			return browser.Post(("subject", subject), ("content", "<p>" + subject + "</p>"), ("addButton", "添加"));

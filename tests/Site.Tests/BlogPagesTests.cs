@@ -111,15 +111,13 @@ namespace Site.Tests
 		{
 			var browser = new Browser();
 			var blogID = browser.Register(Browser.NewName());
-			browser.Get("/Blog/Admin/Article/Category/Add.aspx");
-			browser.Post(("name", "技术"), ("description", "技术"), ("addButton", "添加"));
-			browser.Get("/Blog/Admin/Article/Add.aspx");
-			browser.Post(("subject", "长文"), ("content", "<p>长文正文</p>"), ("addButton", "添加"));
+			ArticleAdminTests.AddCategory(browser, "技术");
+			ArticleAdminTests.AddArticle(browser, "长文");
 			var home = browser.Get("/Blog/Blog.aspx?BlogID=" + blogID);
 			var list = browser.Get("/Blog/" + Regex.Match(home, "Default.aspx\\?BlogID=" + blogID + "&CategoryID=\\d+").Value);
 
 			var view = "/Blog/View1.aspx?BlogID=" + blogID + "&articleID=" + Id(list, "articleID", "长文");
-			Assert.Contains("<p>长文正文</p>", browser.Get(view));
+			Assert.Contains("<p>长文</p>", browser.Get(view));
 			Assert.Contains("阅读(<span id=\"lbl_view\">1</span>)", browser.Get(view));
 			browser.Post(("subject", "re:长文"), ("username", "读者"), ("url", "http://example.com/"), ("content", "受教了"), ("addButton", "提交"));
 			Assert.Contains("受教了", browser.Html);
