@@ -22,7 +22,7 @@ wait_port() { until (exec 3<>/dev/tcp/127.0.0.1/$1) 2>/dev/null; do sleep 0.2; d
 dotnet stubs/SqlServer/bin/SqlServer.dll --port 1433 --db "$db" --schema src/App_Data/schema.sql &
 wait_port 1433
 
-MONO_IOMAP=all fastcgi-mono-server4 /applications=/:"$root/src" /socket=unix:"$run/fcgi.sock" &
+MONO_IOMAP=all MONO_MANAGED_WATCHER=disabled fastcgi-mono-server4 /applications=/:"$root/src" /socket=unix:"$run/fcgi.sock" &
 
 cat > "$run/nginx.conf" <<CONF
 daemon off;
