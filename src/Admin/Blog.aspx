@@ -4,6 +4,7 @@
 <body>
 <form id="Form1" method="post" runat="server">
 <h3>博客管理</h3>
+<a href="EditInfo.aspx">修改账户信息</a> | <a href="EditPass.aspx">修改密码</a> | <a href="/Logout.aspx">退出</a>
 <asp:DataGrid id="BlogList" runat="server" DataKeyField="BlogID" AutoGenerateColumns="false" OnDeleteCommand="Delete">
 	<Columns>
 		<asp:BoundColumn DataField="BlogID" HeaderText="编号" />

@@ -25,7 +25,8 @@ namespace Site.Tests
 		{
 			var browser = new Browser();
 			browser.Register(Browser.NewName());
-			Assert.Contains("当前没有任何分类", browser.Get(Admin + "Add.aspx"));
+			browser.Get(Admin + "Article.aspx");
+			Assert.Contains("当前没有任何分类", browser.Click("添加文章"));
 			Assert.Contains("href=\"/Blog/Admin/Article/Category/Add.aspx\"", browser.Html);
 
 			Assert.Contains("文章分类添加成功", AddCategory(browser, "文集"));

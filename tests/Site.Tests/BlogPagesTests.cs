@@ -145,7 +145,9 @@ namespace Site.Tests
 			new Browser().Register(taken);
 			var browser = new Browser();
 			browser.Register(Browser.NewName());
-			browser.Get("/Blog/EditInfo.aspx");
+			browser.Click("请点击这里返回我的首页");
+			browser.Click("管理");
+			browser.Click("修改账户信息");
 			browser.Post(("username", taken), ("name", "x"), ("email", "x@example.com"), ("entryNum", "10"), ("editButton", "修改"));
 			Assert.Contains("账户信息修改失败", browser.Html);
 			Assert.Contains("该帐户已被占用", browser.Html);
@@ -156,7 +158,8 @@ namespace Site.Tests
 		{
 			var browser = new Browser();
 			browser.Register(Browser.NewName());
-			browser.Get("/Blog/EditPass.aspx");
+			browser.Get("/Blog/Admin/Default.aspx");
+			browser.Click("修改密码");
 			browser.Post(("oldpassword", "wrong"), ("password", "new"), ("password1", "new"), ("editButton", "修改"));
 			Assert.Contains("旧密码错误", browser.Html);
 		}

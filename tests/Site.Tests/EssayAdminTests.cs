@@ -121,7 +121,8 @@ namespace Site.Tests
 		public void AddingAnEssayWithNoCategoryLeadsToAddingOne()
 		{
 			var browser = NewBlogger();
-			Assert.Contains("当前没有任何分类", browser.Get(Admin + "Add.aspx"));
+			browser.Get(Admin + "Essay.aspx");
+			Assert.Contains("当前没有任何分类", browser.Click("添加随笔"));
 			Assert.Contains("href=\"/Blog/Admin/Essay/Category/Add.aspx\"", browser.Html);
 		}
 	}

@@ -28,7 +28,8 @@ namespace Site.Tests
 		static (int BlogID, string Album, string Folder) NewAlbum(Browser b)
 		{
 			var blogID = b.Register(Browser.NewName());
-			b.Get("/Blog/Admin/Picture/Category/Add.aspx");
+			b.Get("/Blog/Admin/Default.aspx");
+			b.Click("添加相册");
 			Assert.Contains("相册添加成功", b.Post(("name", "旅行"), ("description", "旅行照片"), ("addButton", "添加")));
 			var album = Id(b.Get("/Blog/Admin/Picture/Category/Category.aspx"), "CategoryID");
 			return (blogID, album, Path.Combine(SiteFixture.Root, "src", "Images", "Pictures", blogID.ToString(), album));
@@ -42,7 +43,7 @@ namespace Site.Tests
 			b.Get("/Blog/Admin/Href/Category/Add.aspx");
 			Assert.Contains("链接分类添加成功", b.Post(("name", "朋友"), ("description", "朋友们"), ("addButton", "添加")));
 			var category = Id(b.Get("/Blog/Admin/Href/Category/Category.aspx"), "CategoryID");
-			b.Get("/Blog/Admin/Href/Add.aspx");
+			b.Click("添加链接");
 			Assert.Contains("链接添加成功", b.Post(("name", "例子"), ("url", "example.com"), ("categoryID", category), ("addButton", "添加")));
 			Assert.Contains("http://example.com", b.Get("/Blog/Admin/Href/Href.aspx?CategoryID=" + category));
 

@@ -129,6 +129,16 @@ namespace Site.Tests
 		}
 
 		/// <summary>
+		/// Follows the page's link with this caption, as a click on it does.
+		/// </summary>
+		public string Click(string caption)
+		{
+			var link = Regex.Match(Html, "<a href=\"[^\"]*\">" + Regex.Escape(caption) + "</a>", RegexOptions.IgnoreCase);
+			Assert.True(link.Success, "no link " + caption + " on " + Url);
+			return Send(new HttpRequestMessage(HttpMethod.Get, new Uri(Url, Attribute(link.Value, "href"))));
+		}
+
+		/// <summary>
 		/// What a link or button that calls __doPostBack does.
 		/// </summary>
 		public string PostBack(string target, string argument = "") => Post(("__EVENTTARGET", target), ("__EVENTARGUMENT", argument));

@@ -16,7 +16,8 @@ namespace Site.Tests
 			var blogID = blogger.Register(name);
 			blogger.AddEssayCategory("杂记");
 			Assert.Contains("随笔添加成功", blogger.AddEssay("要删的随笔", "内容"));
-			blogger.Get("/Blog/Admin/Href/Category/Add.aspx");
+			blogger.Click("请点击这里返回随笔管理");
+			blogger.Click("添加链接分类");
 			blogger.Post(("name", "友链"), ("description", "友链"), ("addButton", "添加"));
 			var folder = Path.Combine(SiteFixture.Root, "src", "Images", "Pictures", blogID.ToString());
 			Assert.True(Directory.Exists(folder));
@@ -54,7 +55,8 @@ namespace Site.Tests
 		{
 			var admin = new Browser();
 			admin.LogIn("admin", "admin");
-			admin.Get("/Admin/EditInfo.aspx");
+			admin.Click("请点击这里返回管理首页");
+			admin.Click("修改账户信息");
 			Assert.Contains("value=\"admin\"", admin.Html);
 			Assert.Contains("账户信息修改成功", admin.Post(("username", "admin"), ("name", "管理员"), ("email", "admin@example.com"),
 				("subject", "站点管理"), ("description", "网站管理员"), ("editButton", "修改")));
