@@ -17,13 +17,13 @@ namespace MelraTor.MyBlog
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			// Only the "Blog" session key is checked here. Without it the visitor goes to the
-			// login page.
-			if(Session["Blog"]==null)
+			// Login keeps a blogger under "Blog" and an administrator under "Admin". With neither
+			// the visitor goes to the login page.
+			if(Session["Blog"]==null && Session["Admin"]==null)
 				this.Page.Response.Redirect("/Login.aspx");
 			else
 			{
-				BlogVO bVO=(BlogVO) Session["Blog"];
+				BlogVO bVO=(BlogVO) (Session["Blog"] ?? Session["Admin"]);
 				if(bVO.Role==0)//--增加：如果是管理员，跳转到管理页面，
 					Response.Redirect("/Admin/Blog.aspx");
 				else if( Page.Request.QueryString["Act"]==null )

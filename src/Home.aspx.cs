@@ -36,7 +36,7 @@ namespace MelraTor.MyBlog
 
 			// Username is looked up per row by BlogID, one Blog query each.
 			for(int i=0;i<ds.Tables[0].Rows.Count;i++)
-				ds.Tables[0].Rows[i]["Username"] = bDAO.Load(Convert.ToInt32(ds.Tables[0].Rows[i]["BlogID"])).Username;
+				ds.Tables[0].Rows[i]["Username"] = HttpUtility.HtmlEncode(bDAO.Load(Convert.ToInt32(ds.Tables[0].Rows[i]["BlogID"])).Username);
 
 			EssayList.DataSource = ds.Tables[0].DefaultView;
 			EssayList.DataBind();

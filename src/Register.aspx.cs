@@ -58,6 +58,7 @@ namespace MelraTor.MyBlog
 		/// </summary>
 		private void RegButton_Click(object sender, System.EventArgs e)
 		{
+			if(!this.Page.IsValid) return;
 			int  blogID=0;
 
 			bool flag=false;

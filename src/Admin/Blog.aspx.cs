@@ -37,7 +37,8 @@ namespace MelraTor.MyBlog.Admin
     for(int i=0;i<ds.Tables[0].Rows.Count;i++)
      {
       ds.Tables[0].Rows[i]["Name"]="<a href=\"/Blog/Blog.aspx?BlogID="+ds.Tables[0].Rows[i]["BlogID"]+"\" target=\"_blank\">"
-                                    +ds.Tables[0].Rows[i]["Name"] +"</a>";
+                                    +HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["Name"].ToString()) +"</a>";
+      ds.Tables[0].Rows[i]["Username"]=HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["Username"].ToString());
      }
     
     BlogList.DataSource = ds.Tables["Blog"].DefaultView;

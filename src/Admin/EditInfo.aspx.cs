@@ -73,10 +73,11 @@ namespace MelraTor.MyBlog.Admin
 
 		private void editButton_Click(object sender, System.EventArgs e)
 		{
+			if(!Page.IsValid) return;
 			if(Session["Admin"]!=null)
 			{			
 				
-				BlogVO vo=(BlogVO)Session["Admin"];
+				BlogVO vo=bDAO.Load(((BlogVO)Session["Admin"]).BlogID);
 				vo.Username = username.Text;
 				vo.Name = name.Text;
 				vo.Email = email.Text;
@@ -86,7 +87,10 @@ namespace MelraTor.MyBlog.Admin
 								
 				back=bDAO.Update(vo);
 				if(back>0)
+				{
+					Session["Admin"]=vo;
 					flag=true;
+				}
 				else
 					opStr=back+"修改账户信息失败！数据库操作失败！";
 			}

@@ -59,19 +59,22 @@ namespace MelraTor.MyBlog.Admin
 
 		private void editButton_Click(object sender, System.EventArgs e)
 		{      
+			if(!Page.IsValid) return;
 			if(Session["Admin"]!=null)
 			{      
 				BlogVO vo=(BlogVO)Session["Admin"];
 				
 				vo=(BlogVO)Session["Admin"];
-				if(oldpassword.Text!=vo.Password)
+				if(!BlogDAO.CheckPassword(oldpassword.Text,vo.Password))
 					opStr="修改密码失败！旧密码错误！";
 				else
 				{	
-					vo.Password=password.Text;		
-					back=bDAO.UpdatePwd(vo.Password,vo.BlogID);
+					back=bDAO.UpdatePwd(password.Text,vo.BlogID);
 					if(back>0)
+					{
+						vo.Password=bDAO.Load(vo.BlogID).Password;
 						flag=true;
+					}
 
 					else
 						opStr="修改密码失败！数据库操作失败！";

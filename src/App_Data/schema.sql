@@ -75,6 +75,6 @@ create table Picture (
 	CategoryID int
 );
 
--- 网站管理员（Role 0），密码以明文保存，与 BlogDAO.Check 的比较方式一致
+-- 网站管理员（Role 0），密码 admin，存其散列（BlogDAO.HashPassword）
 insert into Blog(Username,Password,[Name],Email,[Subject],Description,EntryNum,Role,EssayCount,ArticleCount,FeedBackCount)
-values('admin','admin',N'管理员','',N'管理员',N'网站管理员',10,0,0,0,0);
+values('admin','tKDNQlYiTkunRtRnvIzU/bT6npSpjaEJ8QmnsyCuq5A=',N'管理员','',N'管理员',N'网站管理员',10,0,0,0,0);

@@ -33,7 +33,7 @@ namespace MelraTor.MyBlog.Blog{
 			int bID = Convert.ToInt32(BlogID);
 			BlogVO blogVO = bDAO.Load(bID);
 			if(blogVO.Subject==null||blogVO.Subject=="")blogVO.Subject=blogVO.Name;
-			pageTitle.Text = blogVO.Subject;
+			pageTitle.Text = HttpUtility.HtmlEncode(blogVO.Subject);
 			BindData(bID);
 		}
 

@@ -73,13 +73,14 @@ namespace MelraTor.MyBlog.Blog{
 
 		private void editButton_Click(object sender, System.EventArgs e)
 		{
+			if(!this.Page.IsValid) return;
 			if(Session["Blog"]!=null)
 			{
 				int count = 0;
 				bool isSuccess = false;
 				string opStr = null;
 
-				BlogVO blogVO = (BlogVO)Session["Blog"];
+				BlogVO blogVO = this.bDAO.Load(((BlogVO)Session["Blog"]).BlogID);
 				blogVO.Username = this.username.Text;
 				blogVO.Name = this.name.Text;
 				blogVO.Email = this.email.Text;

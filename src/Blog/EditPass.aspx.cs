@@ -54,6 +54,7 @@ namespace MelraTor.MyBlog.Blog{
 
 		private void editButton_Click(object sender, System.EventArgs e)
 		{
+			if(!this.Page.IsValid) return;
 			if(Session["Blog"]!=null)
 			{
 				int count = 0;
@@ -61,14 +62,13 @@ namespace MelraTor.MyBlog.Blog{
 				string opStr = null;
 
 				BlogVO blogVO = (BlogVO)Session["Blog"];
-				if(blogVO.Password!=this.oldpassword.Text)
+				if(!BlogDAO.CheckPassword(this.oldpassword.Text,blogVO.Password))
 				{
 					opStr = "修改密码失败！旧密码错误！";
 				}
 				else
 				{
-					blogVO.Password = this.password.Text;
-					count = this.bDAO.UpdatePwd(blogVO.Password,blogVO.BlogID);
+					count = this.bDAO.UpdatePwd(this.password.Text,blogVO.BlogID);
 					if(count>0)
 						isSuccess = true;
 					else

@@ -40,7 +40,7 @@ namespace MelraTor.MyBlog.Blog{
 			BlogVO blogVO = bDAO.Load(BlogID);
 			if(blogVO.Subject==null||blogVO.Subject=="")blogVO.Subject=blogVO.Name;
 
-			pageTitle.Text = blogVO.Subject;
+			pageTitle.Text = HttpUtility.HtmlEncode(blogVO.Subject);
 
 			if(year!=""&&year!=null)
 			{
@@ -52,7 +52,7 @@ namespace MelraTor.MyBlog.Blog{
 			else if(CategoryID!=""&&CategoryID!=null)
 			{
 				CategoryVO cVO = cDAO.Load(Convert.ToInt32(CategoryID));
-				title.Text = cVO.Name+"<br>"+cVO.Description;
+				title.Text = HttpUtility.HtmlEncode(cVO.Name)+"<br>"+HttpUtility.HtmlEncode(cVO.Description);
 				cID = cVO.CategoryID;
 			}
 			else if(Time!=""&&Time!=null)
@@ -78,7 +78,7 @@ namespace MelraTor.MyBlog.Blog{
 			dSet.Tables[0].Columns.Add("Username");
 			for(int i=0;i<dSet.Tables[0].Rows.Count;i++)
 			{
-				dSet.Tables[0].Rows[i]["Username"] = bDAO.Load(BlogID).Username;
+				dSet.Tables[0].Rows[i]["Username"] = HttpUtility.HtmlEncode(bDAO.Load(BlogID).Username);
 			}
 			EssayList.DataSource = dSet.Tables[0].DefaultView;
 			EssayList.DataBind();

@@ -32,9 +32,9 @@ namespace MelraTor.MyBlog.Blog{
 			int CategoryID = Convert.ToInt32(this.Page.Request.QueryString["CategoryID"]);
 			BlogVO blogVO = bDAO.Load(BlogID);
 			if(blogVO.Subject==null||blogVO.Subject=="")blogVO.Subject=blogVO.Name;
-			pageTitle.Text = blogVO.Subject;
+			pageTitle.Text = HttpUtility.HtmlEncode(blogVO.Subject);
 			CategoryVO categoryVO = cDAO.Load(CategoryID);
-			title.Text = categoryVO.Name+"<br>"+categoryVO.Description;
+			title.Text = HttpUtility.HtmlEncode(categoryVO.Name)+"<br>"+HttpUtility.HtmlEncode(categoryVO.Description);
 			if(!this.Page.IsPostBack)
 			{
 				this.pager.RecordCount = this.pDAO.LoadCount(BlogID,CategoryID);

@@ -30,7 +30,7 @@ namespace MelraTor.MyBlog.Blog{
 			int BlogID = Convert.ToInt32(this.Page.Request.QueryString["BlogID"]);
 			BlogVO blogVO = bDAO.Load(BlogID);
 			if(blogVO.Subject==null||blogVO.Subject=="")blogVO.Subject=blogVO.Name;
-			pageTitle.Text = blogVO.Subject;
+			pageTitle.Text = HttpUtility.HtmlEncode(blogVO.Subject);
 			string key = this.Page.Request.QueryString["key"];
 			if(!this.Page.IsPostBack)
 			{
@@ -47,7 +47,7 @@ namespace MelraTor.MyBlog.Blog{
 			dSet.Tables[0].Columns.Add("Username");
 			for(int i=0;i<dSet.Tables[0].Rows.Count;i++)
 			{
-				dSet.Tables[0].Rows[i]["Username"] = bDAO.Load(BlogID).Username;
+				dSet.Tables[0].Rows[i]["Username"] = HttpUtility.HtmlEncode(bDAO.Load(BlogID).Username);
 			}
 			EssayList.DataSource = dSet.Tables[0].DefaultView;
 			EssayList.DataBind();

@@ -29,9 +29,9 @@
 			<h4>评论</h4>
 			<asp:DataList id="feedbackList" runat="server">
 				<ItemTemplate>
-					<b><%# DataBinder.Eval(Container.DataItem, "Subject") %></b>
+					<b><%# HttpUtility.HtmlEncode(DataBinder.Eval(Container.DataItem, "Subject").ToString()) %></b>
 					<%# DataBinder.Eval(Container.DataItem, "Time") %> <%# DataBinder.Eval(Container.DataItem, "Username") %>
-					<div><%# DataBinder.Eval(Container.DataItem, "Content") %></div>
+					<div><%# HttpUtility.HtmlEncode(DataBinder.Eval(Container.DataItem, "Content").ToString()) %></div>
 				</ItemTemplate>
 			</asp:DataList>
 			<h4>发表评论</h4>

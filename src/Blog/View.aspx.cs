@@ -51,7 +51,7 @@ namespace MelraTor.MyBlog.Blog{
 				lbl_title.Text = evo.Subject;
 				PostText.Text = evo.Content;
 				lbl_time.Text = evo.Time;
-				lbl_username.Text = bDAO.Load(evo.BlogID).Username;
+				lbl_username.Text = HttpUtility.HtmlEncode(bDAO.Load(evo.BlogID).Username);
 				lbl_view.Text = evo.View.ToString();
 				lbl_feedback.Text = evo.FeedBack.ToString();
 				BindData(evo.BlogID,EssayID);
@@ -75,7 +75,7 @@ namespace MelraTor.MyBlog.Blog{
 			feedbackList.DataBind();
 		}
 
-		private static string FeedbackLink(string url,string username)
+		internal static string FeedbackLink(string url,string username)
 		{
 			string text = HttpUtility.HtmlEncode(username);
 			Uri uri;

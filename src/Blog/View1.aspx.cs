@@ -48,7 +48,7 @@ namespace MelraTor.MyBlog.Blog
 			lbl_title.Text = vo.Subject;
 			PostText.Text = vo.Content;
 			lbl_time.Text = vo.Time;
-			lbl_username.Text = bDAO.Load(vo.BlogID).Username;
+			lbl_username.Text = HttpUtility.HtmlEncode(bDAO.Load(vo.BlogID).Username);
 			lbl_view.Text = vo.View.ToString();
 			lbl_feedback.Text = vo.FeedBack.ToString();
 			BindData(vo.BlogID, ArticleID);

@@ -27,7 +27,7 @@ namespace MelraTor.MyBlog.Controls
 				if(blogName==null || blogName=="")
 					blogName = ds.Tables[0].Rows[i]["Name"].ToString();
 				ds.Tables[0].Rows[i]["blogName"] = "<a href=\"/Blog/Blog.aspx?BlogID=" + ds.Tables[0].Rows[i]["blogID"].ToString()
-					+ "\">"+blogName+"</a>";
+					+ "\">"+HttpUtility.HtmlEncode(blogName)+"</a>";
 			}
 			blogList.DataSource = ds.Tables[0].DefaultView;
 			blogList.DataBind();

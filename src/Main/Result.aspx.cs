@@ -45,7 +45,7 @@ namespace MelraTor.MyBlog.Main
 			// One Blog lookup per row; Username is filled from BlogID because the essay rows carry
 			// no name.
 			for(int i=0;i<ds.Tables[0].Rows.Count;i++)
-				ds.Tables[0].Rows[i]["Username"] = bDAO.Load(Convert.ToInt32(ds.Tables[0].Rows[i]["BlogID"])).Username;
+				ds.Tables[0].Rows[i]["Username"] = HttpUtility.HtmlEncode(bDAO.Load(Convert.ToInt32(ds.Tables[0].Rows[i]["BlogID"])).Username);
 
 			EssayList.DataSource = ds.Tables[0].DefaultView;
 			EssayList.DataBind();

@@ -23,8 +23,8 @@ namespace MelraTor.MyBlog.Main
 		{
 			// 在此处放置用户代码以初始化页面
 			string id = this.Page.Request.QueryString["id"];
-			// A missing or empty id selects the view ranking; any other value must parse as an
-			// integer or Convert throws.
+			// A missing or empty id selects the view ranking; any other value the comment ranking,
+			// a value that is not a number counting as 1.
 			if(id == null || id == "")
 			{
 				this.lbl_title.Text = "阅读排行";
@@ -33,7 +33,8 @@ namespace MelraTor.MyBlog.Main
 			else
 			{
 				this.lbl_title.Text = "评论排行";
-				BindData(Convert.ToInt32(id));
+				int n;
+				BindData(int.TryParse(id,out n) ? n : 1);
 			}
 		}
 
@@ -51,7 +52,7 @@ namespace MelraTor.MyBlog.Main
 			ds.Tables[0].Columns.Add("Username");
 
 			for(int i=0;i<ds.Tables[0].Rows.Count;i++)
-				ds.Tables[0].Rows[i]["Username"] = bDAO.Load(Convert.ToInt32(ds.Tables[0].Rows[i]["BlogID"])).Username;
+				ds.Tables[0].Rows[i]["Username"] = HttpUtility.HtmlEncode(bDAO.Load(Convert.ToInt32(ds.Tables[0].Rows[i]["BlogID"])).Username);
 
 			EssayList.DataSource = ds.Tables[0].DefaultView;
 			EssayList.DataBind();

@@ -30,7 +30,7 @@ namespace MelraTor.MyBlog.Controls.Blog
 			{
 				ds.Tables[0].Rows[i]["CategoryStr"] = "<a href=\"Default.aspx?BlogID=" + BlogID 
 					+ "&CategoryID=" + ds.Tables[0].Rows[i]["CategoryID"].ToString()
-					+ "\">"+ds.Tables[0].Rows[i]["Name"].ToString()
+					+ "\">"+HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["Name"].ToString())
 					+"&nbsp;("+aDAO.LoadCount(BlogID,Convert.ToInt32(ds.Tables[0].Rows[i]["CategoryID"].ToString()),"","")+")"
 					+"</a>";
 			}

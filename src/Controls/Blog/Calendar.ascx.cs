@@ -56,13 +56,13 @@ namespace MelraTor.MyBlog.Controls.Blog
 				if(intNextMonth>12)
 					intNextMonth = 1;
 				arrPreDays = eDAO.LoadDayArray(BlogID,day.Date.Year,intPreMonth);
-				arrCurrentDays = eDAO.LoadDayArray(BlogID,day.Date.Year,intCurrentMonth);
-				arrNextDays = eDAO.LoadDayArray(BlogID,day.Date.Year,intNextMonth);
+				arrCurrentDays = eDAO.LoadDayArray(BlogID,day.Date.AddMonths(1).Year,intCurrentMonth);
+				arrNextDays = eDAO.LoadDayArray(BlogID,day.Date.AddMonths(2).Year,intNextMonth);
 			}
 			int i = 0;
 			if(day.Date.Month.Equals(intPreMonth))
 			{
-				while(!arrPreDays[i].Equals(0))
+				while(i<arrPreDays.Length && !arrPreDays[i].Equals(0))
 				{
 					if(day.Date.Day.Equals(arrPreDays[i]))
 					{
@@ -74,7 +74,7 @@ namespace MelraTor.MyBlog.Controls.Blog
 			}
 			else if(day.Date.Month.Equals(intCurrentMonth))
 			{
-				while(!arrCurrentDays[i].Equals(0))
+				while(i<arrCurrentDays.Length && !arrCurrentDays[i].Equals(0))
 				{
 					if(day.Date.Day.Equals(arrCurrentDays[i]))
 					{
@@ -86,7 +86,7 @@ namespace MelraTor.MyBlog.Controls.Blog
 			}
 			else if(day.Date.Month.Equals(intNextMonth))
 			{
-				while(!arrNextDays[i].Equals(0))
+				while(i<arrNextDays.Length && !arrNextDays[i].Equals(0))
 				{
 					if(day.Date.Day.Equals(arrNextDays[i]))
 					{

@@ -30,7 +30,7 @@ namespace MelraTor.MyBlog.Controls.Blog
 			{
 				ds.Tables[0].Rows[i]["CategoryStr"] = "<a href=\"Essay.aspx?BlogID=" + BlogID 
 					+ "&CategoryID=" + ds.Tables[0].Rows[i]["CategoryID"].ToString()
-					+ "\">"+ds.Tables[0].Rows[i]["Name"].ToString()
+					+ "\">"+HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["Name"].ToString())
 					+"&nbsp;("+eDAO.LoadCount(BlogID,Convert.ToInt32(ds.Tables[0].Rows[i]["CategoryID"].ToString()),"","")+")"
 					+"</a>";
 			}

@@ -26,8 +26,8 @@ namespace MelraTor.MyBlog.Controls.Blog
 			BlogVO vo = bDAO.Load(BlogID);
 			if(vo.Subject==null || vo.Subject=="")
 				vo.Subject=vo.Name;
-			subject.Text = vo.Subject;
-			description.Text = vo.Description;
+			subject.Text = HttpUtility.HtmlEncode(vo.Subject);
+			description.Text = HttpUtility.HtmlEncode(vo.Description);
 			essayCount.Text = vo.EssayCount.ToString();
 			articleCount.Text = vo.ArticleCount.ToString();
 			feedBackCount.Text = vo.FeedBackCount.ToString();

@@ -20,7 +20,7 @@ namespace MelraTor.MyBlog.Controls.Blog
 				if(vo.Subject==null || vo.Subject=="")
 					vo.Subject=vo.Name;
 				subject.Text = "<a href=\"/Blog/Blog.aspx?BlogID="+vo.BlogID
-					+"\">"+vo.Subject+"</a>";
+					+"\">"+HttpUtility.HtmlEncode(vo.Subject)+"</a>";
 			}
 			else
 				this.Page.Response.Redirect("/Login.aspx");

@@ -28,7 +28,7 @@ namespace MelraTor.MyBlog.Controls.Blog
 			{
 				ds.Tables[0].Rows[i]["Category"] = "<a href=\"Photo.aspx?BlogID=" + BlogID 
 					+ "&CategoryID=" + ds.Tables[0].Rows[i]["CategoryID"].ToString()
-					+ "\">"+ds.Tables[0].Rows[i]["Name"].ToString()
+					+ "\">"+HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["Name"].ToString())
 					+"&nbsp;("+pDAO.LoadCount(BlogID,Convert.ToInt32(ds.Tables[0].Rows[i]["CategoryID"].ToString()))+")"
 					+"</a>";
 			}

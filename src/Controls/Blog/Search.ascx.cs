@@ -42,7 +42,7 @@ namespace MelraTor.MyBlog.Controls.Blog
 		private void searchbutton_Click(object sender, System.EventArgs e)
 		{
 			int BlogID = Convert.ToInt32(this.Page.Request.QueryString["BlogID"]);
-			this.Page.Response.Redirect("Result.aspx?BlogID="+BlogID+"&key="+key.Text);
+			this.Page.Response.Redirect("Result.aspx?BlogID="+BlogID+"&key="+HttpUtility.UrlEncode(key.Text));
 		}
 	}
 }

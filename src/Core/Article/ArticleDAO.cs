@@ -187,10 +187,11 @@ namespace MelraTor.MyBlog.Core.Article
 			DataSet ds = new DataSet();
 			Connection.Open();
 
-			string SqlCommand = "select left([time],7) as [time],Count(*) as count from Article group by left([time],7) order by left([time],7) desc";
+			string SqlCommand = "select left([time],7) as [time],Count(*) as count from Article where BlogID = @BlogID group by left([time],7) order by left([time],7) desc";
 
 			SqlDataAdapter myCommand = new SqlDataAdapter(SqlCommand,Connection);
 			myCommand.SelectCommand  = new SqlCommand(SqlCommand,Connection);
+			myCommand.SelectCommand.Parameters.Add(new SqlParameter("@BlogID",BlogID));
 			myCommand.Fill(ds,"ArticleDoc");
 			Connection.Close();
 

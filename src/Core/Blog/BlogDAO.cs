@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.Security.Cryptography;
 
 namespace MelraTor.MyBlog.Core.Blog
 {
@@ -202,7 +203,8 @@ namespace MelraTor.MyBlog.Core.Blog
 				cmd.Parameters.Add(new SqlParameter("@Description",SqlDbType.NVarChar,100));
 				
 				cmd.Parameters["@UserName"].Value = blogVO.Username;
-				cmd.Parameters["@Password"].Value = blogVO.Password;
+				//只存口令的散列，blogVO 随之带回存入的散列
+				cmd.Parameters["@Password"].Value = blogVO.Password = HashPassword(blogVO.Password);
 				cmd.Parameters["@Name"].Value = blogVO.Name;
 				cmd.Parameters["@Email"].Value = blogVO.Email;
 				cmd.Parameters["@Subject"].Value = blogVO.Subject;
@@ -237,31 +239,36 @@ namespace MelraTor.MyBlog.Core.Blog
 		/// <returns>记录对象</returns>
 		public BlogVO Load(int id)
 		{
-			Connection.Open();
-			
-			string SqlCommand = "select * from Blog where BlogID = " + id ;
-			SqlCommand cmd = new SqlCommand(SqlCommand,Connection);
-			SqlDataReader dr = cmd.ExecuteReader();
-			
 			BlogVO blogVO= new BlogVO();
-			if (dr.Read())
-			{				
-				//载入博客内容
-				blogVO.BlogID = Convert.ToInt32(dr["BlogID"].ToString());
-				blogVO.Username = dr["Username"].ToString();
-				blogVO.Password = dr["Password"].ToString();
-				blogVO.Name = dr["Name"].ToString();
-				blogVO.Email = dr["Email"].ToString();
-				blogVO.Subject = dr["Subject"].ToString();
-				blogVO.Description = dr["Description"].ToString();
-				blogVO.EntryNum = Convert.ToInt32(dr["EntryNum"].ToString());
-				blogVO.Role = Convert.ToInt32(dr["Role"].ToString());
-				blogVO.EssayCount = Convert.ToInt32(dr["EssayCount"].ToString());
-				blogVO.ArticleCount = Convert.ToInt32(dr["ArticleCount"].ToString());
-				blogVO.FeedBackCount = Convert.ToInt32(dr["FeedBackCount"].ToString());
+			Connection.Open();
+			try
+			{
+				string SqlCommand = "select * from Blog where BlogID = " + id ;
+				SqlCommand cmd = new SqlCommand(SqlCommand,Connection);
+				SqlDataReader dr = cmd.ExecuteReader();
+			
+				if (dr.Read())
+				{				
+					//载入博客内容
+					blogVO.BlogID = Convert.ToInt32(dr["BlogID"].ToString());
+					blogVO.Username = dr["Username"].ToString();
+					blogVO.Password = dr["Password"].ToString();
+					blogVO.Name = dr["Name"].ToString();
+					blogVO.Email = dr["Email"].ToString();
+					blogVO.Subject = dr["Subject"].ToString();
+					blogVO.Description = dr["Description"].ToString();
+					blogVO.EntryNum = Convert.ToInt32(dr["EntryNum"].ToString());
+					blogVO.Role = Convert.ToInt32(dr["Role"].ToString());
+					blogVO.EssayCount = Convert.ToInt32(dr["EssayCount"].ToString());
+					blogVO.ArticleCount = Convert.ToInt32(dr["ArticleCount"].ToString());
+					blogVO.FeedBackCount = Convert.ToInt32(dr["FeedBackCount"].ToString());
+				}
+				dr.Close();
 			}
-			dr.Close();
-			Connection.Close();
+			finally
+			{
+				Connection.Close();
+			}
 
 			return blogVO;
 		}
@@ -386,17 +393,15 @@ namespace MelraTor.MyBlog.Core.Blog
 			int blogID = 0;
 			Connection.Open();
 			
-			SqlCommand cmd = new SqlCommand("select BlogID from Blog where Username = @Username and Password = @Password",Connection);
+			SqlCommand cmd = new SqlCommand("select BlogID,Password from Blog where Username = @Username",Connection);
 
 			cmd.Parameters.Add(new SqlParameter("@Username",SqlDbType.NVarChar,50));
-			cmd.Parameters.Add(new SqlParameter("@Password",SqlDbType.NVarChar,50));
 				
 			cmd.Parameters["@Username"].Value = username;
-			cmd.Parameters["@Password"].Value = password;
 
 			SqlDataReader dr = cmd.ExecuteReader();
 			
-			if (dr.Read())
+			if (dr.Read() && CheckPassword(password,dr["Password"].ToString()))
 			{
 				blogID = Convert.ToInt32(dr["BlogID"].ToString());
 			}
@@ -451,7 +456,32 @@ namespace MelraTor.MyBlog.Core.Blog
 			return Count;
 		}
 		/// <summary>
-		/// 修改博客密码
+		/// 口令的散列：16 字节随机盐加 PBKDF2 (SHA-256) 的 16 字节，Base64 共 44 字符
+		/// </summary>
+		public static string HashPassword(string password)
+		{
+			byte[] salt = new byte[16];
+			RandomNumberGenerator.Create().GetBytes(salt);
+			return HashPassword(password,salt);
+		}
+		private static string HashPassword(string password,byte[] salt)
+		{
+			byte[] hash = new byte[32];
+			salt.CopyTo(hash,0);
+			new Rfc2898DeriveBytes(password ?? "",salt,10000,HashAlgorithmName.SHA256).GetBytes(16).CopyTo(hash,16);
+			return Convert.ToBase64String(hash);
+		}
+		/// <summary>
+		/// 口令是否与存入的散列相符
+		/// </summary>
+		public static bool CheckPassword(string password,string hash)
+		{
+			byte[] salt = new byte[16];
+			Array.Copy(Convert.FromBase64String(hash),salt,16);
+			return HashPassword(password,salt) == hash;
+		}
+		/// <summary>
+		/// 修改博客密码（存入其散列）
 		/// </summary>
 		/// <param name="password"></param>
 		/// <param name="id">此用户账户id</param>
@@ -467,7 +497,7 @@ namespace MelraTor.MyBlog.Core.Blog
 			
 			SqlCommand cmd = new SqlCommand(SqlCommand,Connection);
 			cmd.Parameters.Add(new SqlParameter("@Password",SqlDbType.NVarChar,50));
-			cmd.Parameters["@Password"].Value = password ?? "";
+			cmd.Parameters["@Password"].Value = HashPassword(password);
 
 			Count = cmd.ExecuteNonQuery();
 				

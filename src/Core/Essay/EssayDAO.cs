@@ -341,10 +341,11 @@ namespace MelraTor.MyBlog.Core.Essay
 
 			// Groups on the first seven characters of the time text, which gives a year and month
 			// only when the text starts with a form such as "2010-05".
-			String sql = "select left([time],7) as [time],Count(*) as count from Essay group by left([time],7) order by left([time],7) desc" ;
+			String sql = "select left([time],7) as [time],Count(*) as count from Essay where BlogID = @BlogID group by left([time],7) order by left([time],7) desc" ;
 	
 			SqlDataAdapter adapter = new SqlDataAdapter(sql, Connection);
 			SqlCommand cmd = new SqlCommand(sql, Connection);
+			cmd.Parameters.AddWithValue("@BlogID", BlogID);
 			adapter.SelectCommand = cmd;
 			adapter.Fill(ds, "EssayDoc"); 
 
@@ -362,13 +363,13 @@ namespace MelraTor.MyBlog.Core.Essay
 
 			Connection.Open();
 
-			String sql = "select Convert(datetime,[time]) as intDate from Essay where year(Convert(datetime,[time])) = " + intYear + " and month(Convert(datetime,[time])) = " + intMonth + " and BlogID = " + BlogID;
+			String sql = "select Convert(datetime,[time]) as intDate from Essay where year(Convert(datetime,[time])) = " + intYear + " and month(Convert(datetime,[time])) = " + intMonth + " and BlogID = " + BlogID + " order by intDate";
 			SqlCommand cmd = new SqlCommand(sql, Connection);
 			SqlDataReader dr = cmd.ExecuteReader();
 
 			int i = 0;
-			// Only a day that differs from the one before is stored, so equal days collapse only
-			// when rows come back next to each other.
+			// Rows come back ordered by date, so essays of one day are next to each other and each
+			// day is stored once.
 			while (dr.Read()) {
 				if (i == 0) {
 					result[i] = dr.GetDateTime(0).Day;

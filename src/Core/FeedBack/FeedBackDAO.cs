@@ -17,29 +17,35 @@ namespace MelraTor.MyBlog.Core.FeedBack
 		/// <returns>数据库记录</returns>
 		public FeedBackVO Load(int id)
 		{
-			Connection.Open();
-			string  selectCmd = "select * from FeedBack where FeedBackID = " + id;
-			SqlCommand	cmd	  = new SqlCommand(selectCmd,Connection);
-			SqlDataReader reader = cmd.ExecuteReader();
-
 			FeedBackVO feedBackVO	 = new FeedBackVO();
-			// When no row matches, an empty FeedBackVO is returned with zero IDs and null strings;
-			// callers cannot tell it from a missing record except by FeedBackID being 0.
-			if(reader.Read())
+			Connection.Open();
+			try
 			{
-				feedBackVO.FeedBackID	 = Convert.ToInt32(reader["FeedBackID"].ToString());
-				feedBackVO.BlogID		 = Convert.ToInt32(reader["BlogID"].ToString());
-				feedBackVO.Subject		 = reader["Subject"].ToString();
-				feedBackVO.Content		 = reader["Content"].ToString();
-				feedBackVO.ContentID	 = Convert.ToInt32(reader["ContentID"].ToString());
-				feedBackVO.Category		 = reader["Category"].ToString();
-				feedBackVO.Time			 = reader["Time"].ToString();
-				feedBackVO.CategoryID	 = Convert.ToInt32(reader["CategoryID"].ToString());
-				feedBackVO.Username		 = reader["Username"].ToString();
-				feedBackVO.Url			 = reader["Url"].ToString();
+				string  selectCmd = "select * from FeedBack where FeedBackID = " + id;
+				SqlCommand	cmd	  = new SqlCommand(selectCmd,Connection);
+				SqlDataReader reader = cmd.ExecuteReader();
+
+				// When no row matches, an empty FeedBackVO is returned with zero IDs and null strings;
+				// callers cannot tell it from a missing record except by FeedBackID being 0.
+				if(reader.Read())
+				{
+					feedBackVO.FeedBackID	 = Convert.ToInt32(reader["FeedBackID"].ToString());
+					feedBackVO.BlogID		 = Convert.ToInt32(reader["BlogID"].ToString());
+					feedBackVO.Subject		 = reader["Subject"].ToString();
+					feedBackVO.Content		 = reader["Content"].ToString();
+					feedBackVO.ContentID	 = Convert.ToInt32(reader["ContentID"].ToString());
+					feedBackVO.Category		 = reader["Category"].ToString();
+					feedBackVO.Time			 = reader["Time"].ToString();
+					feedBackVO.CategoryID	 = Convert.ToInt32(reader["CategoryID"].ToString());
+					feedBackVO.Username		 = reader["Username"].ToString();
+					feedBackVO.Url			 = reader["Url"].ToString();
+				}
+				reader.Close();
 			}
-			reader.Close();
-			Connection.Close();
+			finally
+			{
+				Connection.Close();
+			}
 			
 			return feedBackVO;
 		}
@@ -53,22 +59,28 @@ namespace MelraTor.MyBlog.Core.FeedBack
 		{
 			int result		= 0;
 			Connection.Open();
-			// Time is stored as the string the caller supplies; null strings become empty strings
-			// rather than database nulls.
-			string insertCmd = "insert into FeedBack(Subject,Content,[Time],ContentID,Category,CategoryID,BlogID,Username,Url) "
-				+ "values(@Subject,@Content,@Time,@ContentID,@Category,@CategoryID,@BlogID,@Username,@Url)";
-			SqlCommand cmd	 = new SqlCommand(insertCmd,Connection);
-			cmd.Parameters.AddWithValue("@Subject",		feedBackVO.Subject == null ? "" : feedBackVO.Subject);
-			cmd.Parameters.AddWithValue("@Content",		feedBackVO.Content == null ? "" : feedBackVO.Content);
-			cmd.Parameters.AddWithValue("@Time",		feedBackVO.Time == null ? "" : feedBackVO.Time);
-			cmd.Parameters.AddWithValue("@ContentID",	feedBackVO.ContentID);
-			cmd.Parameters.AddWithValue("@Category",	feedBackVO.Category == null ? "" : feedBackVO.Category);
-			cmd.Parameters.AddWithValue("@CategoryID",	feedBackVO.CategoryID);
-			cmd.Parameters.AddWithValue("@BlogID",		feedBackVO.BlogID);
-			cmd.Parameters.AddWithValue("@Username",	feedBackVO.Username == null ? "" : feedBackVO.Username);
-			cmd.Parameters.AddWithValue("@Url",			feedBackVO.Url == null ? "" : feedBackVO.Url);
-			result			= cmd.ExecuteNonQuery();
-			Connection.Close();
+			try
+			{
+				// Time is stored as the string the caller supplies; null strings become empty strings
+				// rather than database nulls.
+				string insertCmd = "insert into FeedBack(Subject,Content,[Time],ContentID,Category,CategoryID,BlogID,Username,Url) "
+					+ "values(@Subject,@Content,@Time,@ContentID,@Category,@CategoryID,@BlogID,@Username,@Url)";
+				SqlCommand cmd	 = new SqlCommand(insertCmd,Connection);
+				cmd.Parameters.AddWithValue("@Subject",		feedBackVO.Subject == null ? "" : feedBackVO.Subject);
+				cmd.Parameters.AddWithValue("@Content",		feedBackVO.Content == null ? "" : feedBackVO.Content);
+				cmd.Parameters.AddWithValue("@Time",		feedBackVO.Time == null ? "" : feedBackVO.Time);
+				cmd.Parameters.AddWithValue("@ContentID",	feedBackVO.ContentID);
+				cmd.Parameters.AddWithValue("@Category",	feedBackVO.Category == null ? "" : feedBackVO.Category);
+				cmd.Parameters.AddWithValue("@CategoryID",	feedBackVO.CategoryID);
+				cmd.Parameters.AddWithValue("@BlogID",		feedBackVO.BlogID);
+				cmd.Parameters.AddWithValue("@Username",	feedBackVO.Username == null ? "" : feedBackVO.Username);
+				cmd.Parameters.AddWithValue("@Url",			feedBackVO.Url == null ? "" : feedBackVO.Url);
+				result			= cmd.ExecuteNonQuery();
+			}
+			finally
+			{
+				Connection.Close();
+			}
 			// Counters are bumped only after the row insert affected a row; the result then adds
 			// each counter update's count, so success gives a value above 1.
 			if(result > 0)

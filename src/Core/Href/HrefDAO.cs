@@ -17,23 +17,29 @@ namespace MelraTor.MyBlog.Core.Href
 		/// <returns>数据库记录</returns>
 		public HrefVO Load(int id)
 		{
-			Connection.Open();
-			string  selectCmd	 = "select * from Href where HrefID = " + id;
-			SqlCommand	cmd		 = new SqlCommand(selectCmd,Connection);
-			SqlDataReader reader = cmd.ExecuteReader();
-
-			// An empty HrefVO with zero IDs comes back when no row matches.
 			HrefVO hrefVO	     = new HrefVO();
-			if(reader.Read())
+			Connection.Open();
+			try
 			{
-				hrefVO.HrefID	 = Convert.ToInt32(reader["HrefID"].ToString());
-				hrefVO.BlogID	 = Convert.ToInt32(reader["BlogID"].ToString());
-				hrefVO.CategoryID= Convert.ToInt32(reader["CategoryID"].ToString());
-				hrefVO.Name		 = reader["Name"].ToString();
-				hrefVO.Url		 = reader["Url"].ToString();
+				string  selectCmd	 = "select * from Href where HrefID = " + id;
+				SqlCommand	cmd		 = new SqlCommand(selectCmd,Connection);
+				SqlDataReader reader = cmd.ExecuteReader();
+
+				// An empty HrefVO with zero IDs comes back when no row matches.
+				if(reader.Read())
+				{
+					hrefVO.HrefID	 = Convert.ToInt32(reader["HrefID"].ToString());
+					hrefVO.BlogID	 = Convert.ToInt32(reader["BlogID"].ToString());
+					hrefVO.CategoryID= Convert.ToInt32(reader["CategoryID"].ToString());
+					hrefVO.Name		 = reader["Name"].ToString();
+					hrefVO.Url		 = reader["Url"].ToString();
+				}
+				reader.Close();
 			}
-			reader.Close();
-			Connection.Close();
+			finally
+			{
+				Connection.Close();
+			}
 			
 			return hrefVO;
 		}

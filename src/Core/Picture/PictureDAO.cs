@@ -17,23 +17,29 @@ namespace MelraTor.MyBlog.Core.Picture
 		/// <returns>数据库记录</returns>
 		public PictureVO Load(int id)
 		{
-			Connection.Open();
-			string  selectCmd = "select * from Picture where PictureID = " + id;
-			SqlCommand	cmd	  = new SqlCommand(selectCmd,Connection);
-			SqlDataReader reader = cmd.ExecuteReader();
-
-			// Returns an empty PictureVO with zero IDs when no picture matches.
 			PictureVO pictureVO	 = new PictureVO();
-			if(reader.Read())
+			Connection.Open();
+			try
 			{
-				pictureVO.PictureID	 = Convert.ToInt32(reader["PictureID"].ToString());
-				pictureVO.BlogID	 = Convert.ToInt32(reader["BlogID"].ToString());
-				pictureVO.CategoryID = Convert.ToInt32(reader["CategoryID"].ToString());
-				pictureVO.Subject	 = reader["Subject"].ToString();
-				pictureVO.ImageUrl	 = reader["ImageUrl"].ToString();
+				string  selectCmd = "select * from Picture where PictureID = " + id;
+				SqlCommand	cmd	  = new SqlCommand(selectCmd,Connection);
+				SqlDataReader reader = cmd.ExecuteReader();
+
+				// Returns an empty PictureVO with zero IDs when no picture matches.
+				if(reader.Read())
+				{
+					pictureVO.PictureID	 = Convert.ToInt32(reader["PictureID"].ToString());
+					pictureVO.BlogID	 = Convert.ToInt32(reader["BlogID"].ToString());
+					pictureVO.CategoryID = Convert.ToInt32(reader["CategoryID"].ToString());
+					pictureVO.Subject	 = reader["Subject"].ToString();
+					pictureVO.ImageUrl	 = reader["ImageUrl"].ToString();
+				}
+				reader.Close();
 			}
-			reader.Close();
-			Connection.Close();
+			finally
+			{
+				Connection.Close();
+			}
 			
 			return pictureVO;
 		}
@@ -47,22 +53,27 @@ namespace MelraTor.MyBlog.Core.Picture
 		{
 			int result = 0;
 			Connection.Open();
-
-			string insertCmd = "insert into Picture(Subject,ImageUrl,BlogID,CategoryID) values(@Subject,@ImageUrl,@BlogID,@CategoryID)";
-			SqlCommand cmd	 = new SqlCommand(insertCmd,Connection);
-			// Subject is limited to 50 characters and ImageUrl to 200 by the parameter sizes.
-			cmd.Parameters.Add(new SqlParameter("@Subject",SqlDbType.NVarChar,50));
-			cmd.Parameters.Add(new SqlParameter("@ImageUrl",SqlDbType.NVarChar,200));
-			cmd.Parameters.Add(new SqlParameter("@BlogID",SqlDbType.Int,4));
-			cmd.Parameters.Add(new SqlParameter("@CategoryID",SqlDbType.Int,4));
+			try
+			{
+				string insertCmd = "insert into Picture(Subject,ImageUrl,BlogID,CategoryID) values(@Subject,@ImageUrl,@BlogID,@CategoryID)";
+				SqlCommand cmd	 = new SqlCommand(insertCmd,Connection);
+				// Subject is limited to 50 characters and ImageUrl to 200 by the parameter sizes.
+				cmd.Parameters.Add(new SqlParameter("@Subject",SqlDbType.NVarChar,50));
+				cmd.Parameters.Add(new SqlParameter("@ImageUrl",SqlDbType.NVarChar,200));
+				cmd.Parameters.Add(new SqlParameter("@BlogID",SqlDbType.Int,4));
+				cmd.Parameters.Add(new SqlParameter("@CategoryID",SqlDbType.Int,4));
 			
-			cmd.Parameters["@Subject"].Value		= pictureVO.Subject;
-			cmd.Parameters["@ImageUrl"].Value		= pictureVO.ImageUrl;
-			cmd.Parameters["@BlogID"].Value			= pictureVO.BlogID;
-			cmd.Parameters["@CategoryID"].Value		= pictureVO.CategoryID;
+				cmd.Parameters["@Subject"].Value		= pictureVO.Subject;
+				cmd.Parameters["@ImageUrl"].Value		= pictureVO.ImageUrl;
+				cmd.Parameters["@BlogID"].Value			= pictureVO.BlogID;
+				cmd.Parameters["@CategoryID"].Value		= pictureVO.CategoryID;
 
-			result	= cmd.ExecuteNonQuery();
-			Connection.Close();
+				result	= cmd.ExecuteNonQuery();
+			}
+			finally
+			{
+				Connection.Close();
+			}
 		
 			return result;
 		}
@@ -76,22 +87,27 @@ namespace MelraTor.MyBlog.Core.Picture
 		{
 			int result = 0;
 			Connection.Open();
+			try
+			{
+				// BlogID and CategoryID are not changed by an update.
+				string updateCmd = "update Picture set "
+					+ "Subject = @Subject,ImageUrl = @ImageUrl "
+					+ "where PictureID = @PictureID";
 
-			// BlogID and CategoryID are not changed by an update.
-			string updateCmd = "update Picture set "
-				+ "Subject = @Subject,ImageUrl = @ImageUrl "
-				+ "where PictureID = @PictureID";
-
-			SqlCommand cmd	 = new SqlCommand(updateCmd,Connection);
-			cmd.Parameters.Add(new SqlParameter("@Subject",SqlDbType.NVarChar,50));
-			cmd.Parameters.Add(new SqlParameter("@ImageUrl",SqlDbType.NVarChar,200));
-			cmd.Parameters.Add(new SqlParameter("@PictureID",SqlDbType.Int,4));
+				SqlCommand cmd	 = new SqlCommand(updateCmd,Connection);
+				cmd.Parameters.Add(new SqlParameter("@Subject",SqlDbType.NVarChar,50));
+				cmd.Parameters.Add(new SqlParameter("@ImageUrl",SqlDbType.NVarChar,200));
+				cmd.Parameters.Add(new SqlParameter("@PictureID",SqlDbType.Int,4));
 			
-			cmd.Parameters["@Subject"].Value	= pictureVO.Subject;
-			cmd.Parameters["@ImageUrl"].Value	= pictureVO.ImageUrl;
-			cmd.Parameters["@PictureID"].Value	= pictureVO.PictureID;
-			result	= cmd.ExecuteNonQuery();
-			Connection.Close();
+				cmd.Parameters["@Subject"].Value	= pictureVO.Subject;
+				cmd.Parameters["@ImageUrl"].Value	= pictureVO.ImageUrl;
+				cmd.Parameters["@PictureID"].Value	= pictureVO.PictureID;
+				result	= cmd.ExecuteNonQuery();
+			}
+			finally
+			{
+				Connection.Close();
+			}
 		
 			return result;
 		}
@@ -105,10 +121,16 @@ namespace MelraTor.MyBlog.Core.Picture
 		{
 			int result = 0;
 			Connection.Open();
-			string deleteCmd = "delete from Picture where PictureID = " + id;
-			SqlCommand cmd	 = new SqlCommand(deleteCmd,Connection);
-			result			= cmd.ExecuteNonQuery();
-			Connection.Close();
+			try
+			{
+				string deleteCmd = "delete from Picture where PictureID = " + id;
+				SqlCommand cmd	 = new SqlCommand(deleteCmd,Connection);
+				result			= cmd.ExecuteNonQuery();
+			}
+			finally
+			{
+				Connection.Close();
+			}
 		
 			return result;
 		}
@@ -122,10 +144,16 @@ namespace MelraTor.MyBlog.Core.Picture
 		{
 			int result = 0;
 			Connection.Open();
-			string deleteCmd = "delete from Picture where CategoryID = " + CategoryID;
-			SqlCommand cmd	 = new SqlCommand(deleteCmd,Connection);
-			result			= cmd.ExecuteNonQuery();
-			Connection.Close();
+			try
+			{
+				string deleteCmd = "delete from Picture where CategoryID = " + CategoryID;
+				SqlCommand cmd	 = new SqlCommand(deleteCmd,Connection);
+				result			= cmd.ExecuteNonQuery();
+			}
+			finally
+			{
+				Connection.Close();
+			}
 		
 			return result;
 		}
@@ -139,10 +167,16 @@ namespace MelraTor.MyBlog.Core.Picture
 		{
 			int result = 0;
 			Connection.Open();
-			string deleteCmd = "delete from Picture where BlogID = " + BlogID;
-			SqlCommand cmd	 = new SqlCommand(deleteCmd,Connection);
-			result			= cmd.ExecuteNonQuery();
-			Connection.Close();
+			try
+			{
+				string deleteCmd = "delete from Picture where BlogID = " + BlogID;
+				SqlCommand cmd	 = new SqlCommand(deleteCmd,Connection);
+				result			= cmd.ExecuteNonQuery();
+			}
+			finally
+			{
+				Connection.Close();
+			}
 		
 			return result;
 		}
@@ -156,19 +190,24 @@ namespace MelraTor.MyBlog.Core.Picture
 		{
 			DataSet ds			= new DataSet();
 			Connection.Open();
+			try
+			{
+				string selectCmd = "select * from Picture where BlogID = " + BlogID;
+				if(CategoryID != 0) selectCmd = selectCmd + " and CategoryID = " + CategoryID;
+				// Newest first by PictureID, so paging offsets are stable while no rows are added.
+				selectCmd	= selectCmd + " order by PictureID desc";
 
-			string selectCmd = "select * from Picture where BlogID = " + BlogID;
-			if(CategoryID != 0) selectCmd = selectCmd + " and CategoryID = " + CategoryID;
-			// Newest first by PictureID, so paging offsets are stable while no rows are added.
-			selectCmd	= selectCmd + " order by PictureID desc";
-
-			SqlDataAdapter	da = new SqlDataAdapter(selectCmd,Connection);
-			SqlCommand	cmd	 = new SqlCommand(selectCmd,Connection);
-			da.SelectCommand = cmd;
+				SqlDataAdapter	da = new SqlDataAdapter(selectCmd,Connection);
+				SqlCommand	cmd	 = new SqlCommand(selectCmd,Connection);
+				da.SelectCommand = cmd;
 		
-			// startPage is a row offset; the adapter reads and skips rows before it.
-			da.Fill(ds,startPage,pageSize,"Picture");
-			Connection.Close();
+				// startPage is a row offset; the adapter reads and skips rows before it.
+				da.Fill(ds,startPage,pageSize,"Picture");
+			}
+			finally
+			{
+				Connection.Close();
+			}
 			return ds;
 		}
 		
@@ -181,18 +220,24 @@ namespace MelraTor.MyBlog.Core.Picture
 		public int LoadCount(int BlogID,int CategoryID)
 		{
 			DataSet ds				= new DataSet();
-			Connection.Open();
-			string selectCmd		= "select count(*) as count from Picture where BlogID = " + BlogID;
-			// CategoryID 0 counts every picture of the blog, matching LoadList's filter.
-			if(CategoryID != 0)		selectCmd	= selectCmd + " and CategoryID = " + CategoryID;
-			SqlCommand cmd			= new SqlCommand(selectCmd,Connection);
-			SqlDataReader reader	= cmd.ExecuteReader();
-
 			int count				= 0;
-			if(reader.Read())
-				count = Convert.ToInt32(reader["count"].ToString());
-			reader.Close();
-			Connection.Close();
+			Connection.Open();
+			try
+			{
+				string selectCmd		= "select count(*) as count from Picture where BlogID = " + BlogID;
+				// CategoryID 0 counts every picture of the blog, matching LoadList's filter.
+				if(CategoryID != 0)		selectCmd	= selectCmd + " and CategoryID = " + CategoryID;
+				SqlCommand cmd			= new SqlCommand(selectCmd,Connection);
+				SqlDataReader reader	= cmd.ExecuteReader();
+
+				if(reader.Read())
+					count = Convert.ToInt32(reader["count"].ToString());
+				reader.Close();
+			}
+			finally
+			{
+				Connection.Close();
+			}
 
 			return count;
 		}

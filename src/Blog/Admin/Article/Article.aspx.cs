@@ -52,7 +52,7 @@ namespace MelraTor.MyBlog.Blog.Admin.Article
 			ds.Tables[0].Columns.Add("CategoryStr");
 			for(int i=0;i<ds.Tables[0].Rows.Count;i++)
 			{
-				ds.Tables[0].Rows[i]["CategoryStr"]="<a href=\"Article.aspx?CategoryID="+ds.Tables[0].Rows[i]["CategoryID"].ToString()+"\">"+ds.Tables[0].Rows[i]["Name"].ToString()+"</a>";
+				ds.Tables[0].Rows[i]["CategoryStr"]="<a href=\"Article.aspx?CategoryID="+ds.Tables[0].Rows[i]["CategoryID"].ToString()+"\">"+HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["Name"].ToString())+"</a>";
 
 			}
 			articleCategory.DataSource = ds.Tables[0].DefaultView;
@@ -67,7 +67,7 @@ namespace MelraTor.MyBlog.Blog.Admin.Article
 			for(int i=0;i<dsArticle.Tables[0].Rows.Count;i++)
 			{
 				dsArticle.Tables[0].Rows[i]["Category"]=
-						cDAO.Load(Convert.ToInt32(dsArticle.Tables[0].Rows[i]["CategoryID"])).Name;
+						HttpUtility.HtmlEncode(cDAO.Load(Convert.ToInt32(dsArticle.Tables[0].Rows[i]["CategoryID"])).Name);
 				dsArticle.Tables[0].Rows[i]["Info"]="<a href=\"View.aspx?ArticleID="+dsArticle.Tables[0].Rows[i]["ArticleID"].ToString()+"\">浏览</a>";
 				dsArticle.Tables[0].Rows[i]["Edit"]="<a href=\"Edit.aspx?ArticleID="+dsArticle.Tables[0].Rows[i]["ArticleID"].ToString()+"\">修改</a>";
 				dsArticle.Tables[0].Rows[i]["Remove"]="<a href=\"Remove.aspx?ArticleID="+dsArticle.Tables[0].Rows[i]["ArticleID"].ToString()+"\">删除</a>";

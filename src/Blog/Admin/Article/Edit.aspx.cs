@@ -70,7 +70,7 @@ namespace MelraTor.MyBlog.Blog.Admin.Article
 			ds.Tables[0].Columns.Add("CategoryStr");
 			for(int i=0;i<ds.Tables[0].Rows.Count;i++)
 			{
-				ds.Tables[0].Rows[i]["CategoryStr"]="<a href=\"Article.aspx?CategoryID="+ds.Tables[0].Rows[i]["CategoryID"].ToString()+"\">"+ds.Tables[0].Rows[i]["Name"].ToString()+"</a>";
+				ds.Tables[0].Rows[i]["CategoryStr"]="<a href=\"Article.aspx?CategoryID="+ds.Tables[0].Rows[i]["CategoryID"].ToString()+"\">"+HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["Name"].ToString())+"</a>";
 
 			}
 			articleCategory.DataSource = ds.Tables[0].DefaultView;

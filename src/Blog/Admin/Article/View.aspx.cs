@@ -53,7 +53,7 @@ namespace MelraTor.MyBlog.Blog.Admin.Article
 			{
 				ds.Tables[0].Rows[i]["CategoryStr"] = 
 								"<a href=\"Article.aspx?CategoryID=" + ds.Tables[0].Rows[i]["CategoryID"].ToString() + "\">" +
-								ds.Tables[0].Rows[i]["Name"].ToString() + "</a>" ;
+								HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["Name"].ToString()) + "</a>" ;
 			}
 			this.articleCategory.DataSource = ds.Tables[0].DefaultView ;
 			this.articleCategory.DataBind() ;

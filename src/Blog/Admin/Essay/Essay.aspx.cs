@@ -56,7 +56,7 @@ namespace MelraTor.MyBlog.Blog.Admin.Essay
 			{
 				ds.Tables[0].Rows[i]["CategoryStr"] = 
 								"<a href=\"Essay.aspx?CategoryID=" + ds.Tables[0].Rows[i]["CategoryID"].ToString() + "\">" +
-								ds.Tables[0].Rows[i]["Name"].ToString() + "</a>" ;
+								HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["Name"].ToString()) + "</a>" ;
 			}
 			this.essayCategory.DataSource = ds.Tables[0].DefaultView ;
 			this.essayCategory.DataBind() ;
@@ -71,7 +71,7 @@ namespace MelraTor.MyBlog.Blog.Admin.Essay
 				
 			for(int i = 0 ; i < ds2.Tables[0].Rows.Count ; i++)
 			{
-				ds2.Tables[0].Rows[i]["Category"] = cDAO.Load(Convert.ToInt32(ds2.Tables[0].Rows[i]["CategoryID"])).Name ;
+				ds2.Tables[0].Rows[i]["Category"] = HttpUtility.HtmlEncode(cDAO.Load(Convert.ToInt32(ds2.Tables[0].Rows[i]["CategoryID"])).Name);
 				ds2.Tables[0].Rows[i]["Info"] = "<a href=\"View.aspx?EssayID=" + ds2.Tables[0].Rows[i]["EssayID"].ToString() + "\">浏览</a>" ;
 				ds2.Tables[0].Rows[i]["Edit"] = "<a href=\"Edit.aspx?EssayID=" + ds2.Tables[0].Rows[i]["EssayID"].ToString() + "\">修改</a>" ;
 				ds2.Tables[0].Rows[i]["Remove"] = "<a href=\"Remove.aspx?EssayID=" + ds2.Tables[0].Rows[i]["EssayID"].ToString() + "\">删除</a>" ;

@@ -51,7 +51,7 @@ namespace MelraTor.MyBlog.Blog.Admin.Essay
 			{
 				ds.Tables[0].Rows[i]["CategoryStr"] = 
 								"<a href=\"Essay.aspx?CategoryID=" + ds.Tables[0].Rows[i]["CategoryID"].ToString() + "\">" +
-								ds.Tables[0].Rows[i]["Name"].ToString() + "</a>" ;
+								HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["Name"].ToString()) + "</a>" ;
 			}
 			this.essayCategory.DataSource = ds.Tables[0].DefaultView ;
 			this.essayCategory.DataBind() ;

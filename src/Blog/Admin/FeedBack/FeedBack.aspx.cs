@@ -1,4 +1,5 @@
 using System;
+using System.Web;
 using Wuqi.Webdiyer;
 using MelraTor.MyBlog.Core.Blog;
 using MelraTor.MyBlog.Core.Category;
@@ -32,9 +33,9 @@ namespace MelraTor.MyBlog.Blog.Admin.FeedBack
             ds.Tables[0].Columns.Add("Remove");
             for(int i = 0;i < ds.Tables[0].Rows.Count;i++)
             {
-                ds.Tables[0].Rows[i]["Subject"] = "<a href=\"View.aspx?FeedBackID=" + ds.Tables[0].Rows[i]["FeedBackID"].ToString() + "\">" + ds.Tables[0].Rows[i]["Subject"].ToString() + "</a>";
-                ds.Tables[0].Rows[i]["Category"] = cDAO.Load(Convert.ToInt32(ds.Tables[0].Rows[i]["CategoryID"])).Name;
-                ds.Tables[0].Rows[i]["Username"] = "<a href=\"" + ds.Tables[0].Rows[i]["Url"].ToString() + "\">" + ds.Tables[0].Rows[i]["Username"].ToString() + "</a>";
+                ds.Tables[0].Rows[i]["Subject"] = "<a href=\"View.aspx?FeedBackID=" + ds.Tables[0].Rows[i]["FeedBackID"].ToString() + "\">" + HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["Subject"].ToString()) + "</a>";
+                ds.Tables[0].Rows[i]["Category"] = HttpUtility.HtmlEncode(cDAO.Load(Convert.ToInt32(ds.Tables[0].Rows[i]["CategoryID"])).Name);
+                ds.Tables[0].Rows[i]["Username"] = MelraTor.MyBlog.Blog.View.FeedbackLink(ds.Tables[0].Rows[i]["Url"].ToString(),ds.Tables[0].Rows[i]["Username"].ToString());
                 ds.Tables[0].Rows[i]["Remove"] = "<a href=\"Remove.aspx?FeedBackID=" + ds.Tables[0].Rows[i]["FeedBackID"].ToString() + "\">删除</a>";
             }
             feedbackList.DataSource = ds.Tables[0].DefaultView;

@@ -9,7 +9,7 @@
 <div><asp:Label id="content" runat="server" /></div>
 <h4>评论</h4>
 <asp:DataList id="feedbackList" runat="server">
-	<ItemTemplate><b><%# DataBinder.Eval(Container.DataItem, "Subject") %></b> <%# DataBinder.Eval(Container.DataItem, "Username") %> <%# DataBinder.Eval(Container.DataItem, "Time") %><br><%# DataBinder.Eval(Container.DataItem, "Content") %></ItemTemplate>
+	<ItemTemplate><b><%# DataBinder.Eval(Container.DataItem, "Subject") %></b> <%# DataBinder.Eval(Container.DataItem, "Username") %> <%# DataBinder.Eval(Container.DataItem, "Time") %><br><%# HttpUtility.HtmlEncode(DataBinder.Eval(Container.DataItem, "Content").ToString()) %></ItemTemplate>
 </asp:DataList>
 </form>
 </body>

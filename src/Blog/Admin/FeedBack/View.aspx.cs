@@ -1,4 +1,5 @@
 using System;
+using System.Web;
 using System.Data;
 using System.Web.UI.WebControls;
 using MelraTor.MyBlog.Core.Article;
@@ -36,9 +37,10 @@ namespace MelraTor.MyBlog.Blog.Admin.FeedBack
                 DataSet ds = fDAO.LoadList(feedbackvo.BlogID,feedbackvo.ContentID,feedbackvo.Category,"");
                 for(int i = 0;i < ds.Tables[0].Rows.Count;i++)
                 {
+                    ds.Tables[0].Rows[i]["Subject"] = HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["Subject"].ToString());
                     if(Convert.ToInt32(ds.Tables[0].Rows[i]["FeedBackID"].ToString()) == feedbackvo.FeedBackID)
                         ds.Tables[0].Rows[i]["Subject"] = "<font color=red>" + ds.Tables[0].Rows[i]["Subject"].ToString() + "</font>&nbsp;&nbsp;&nbsp;<a href=\"Remove.aspx?FeedBackID=" + ds.Tables[0].Rows[i]["FeedBackID"].ToString() + "\">删除</a>";
-                    ds.Tables[0].Rows[i]["Username"] = "<a href=\"" + ds.Tables[0].Rows[i]["Url"].ToString() + "\" target=\"_blank\">" + ds.Tables[0].Rows[i]["Username"].ToString() + "</a>";
+                    ds.Tables[0].Rows[i]["Username"] = MelraTor.MyBlog.Blog.View.FeedbackLink(ds.Tables[0].Rows[i]["Url"].ToString(),ds.Tables[0].Rows[i]["Username"].ToString());
                 }
                 feedbackList.DataSource = ds.Tables[0].DefaultView;
                 feedbackList.DataBind();

@@ -1,4 +1,5 @@
 using System;
+using System.Web;
 using System.Data;
 using MelraTor.MyBlog.Core.Blog;
 using MelraTor.MyBlog.Core.Category;
@@ -35,7 +36,7 @@ namespace MelraTor.MyBlog.Blog.Admin.Href
             ds.Tables[0].Columns.Add("CategoryStr");
             for(int i = 0;i < ds.Tables[0].Rows.Count;i++)
             {
-                ds.Tables[0].Rows[i]["CategoryStr"] = "<a href=\"Href.aspx?CategoryID=" + ds.Tables[0].Rows[i]["CategoryID"].ToString() + "\">" + ds.Tables[0].Rows[i]["Name"].ToString() + "</a>";
+                ds.Tables[0].Rows[i]["CategoryStr"] = "<a href=\"Href.aspx?CategoryID=" + ds.Tables[0].Rows[i]["CategoryID"].ToString() + "\">" + HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["Name"].ToString()) + "</a>";
             }
             hrefCategory.DataSource = ds.Tables[0].DefaultView;
             hrefCategory.DataBind();

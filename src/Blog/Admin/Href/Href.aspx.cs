@@ -1,4 +1,5 @@
 using System;
+using System.Web;
 using Wuqi.Webdiyer;
 using System.Data;
 using MelraTor.MyBlog.Core.Blog;
@@ -37,7 +38,7 @@ namespace MelraTor.MyBlog.Blog.Admin.Href
             ds.Tables[0].Columns.Add("CategoryStr");
             for(int i = 0;i < ds.Tables[0].Rows.Count;i++)
             {
-                ds.Tables[0].Rows[i]["CategoryStr"] = "<a href=\"Href.aspx?CategoryID=" + ds.Tables[0].Rows[i]["CategoryID"].ToString() + "\">" + ds.Tables[0].Rows[i]["Name"].ToString() + "</a>";
+                ds.Tables[0].Rows[i]["CategoryStr"] = "<a href=\"Href.aspx?CategoryID=" + ds.Tables[0].Rows[i]["CategoryID"].ToString() + "\">" + HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["Name"].ToString()) + "</a>";
             }
             hrefCategory.DataSource = ds.Tables[0].DefaultView;
             hrefCategory.DataBind();
@@ -48,7 +49,7 @@ namespace MelraTor.MyBlog.Blog.Admin.Href
             Sds.Tables[0].Columns.Add("Remove");
             for(int i = 0;i < Sds.Tables[0].Rows.Count;i++)
             {
-                Sds.Tables[0].Rows[i]["Category"] = cDAO.Load(Convert.ToInt32(Sds.Tables[0].Rows[i]["CategoryID"])).Name;
+                Sds.Tables[0].Rows[i]["Category"] = HttpUtility.HtmlEncode(cDAO.Load(Convert.ToInt32(Sds.Tables[0].Rows[i]["CategoryID"])).Name);
                 Sds.Tables[0].Rows[i]["Url"] = "<a href=\"http://" + Sds.Tables[0].Rows[i]["Url"].ToString() + "\" target=\"_blank\">" + Sds.Tables[0].Rows[i]["Url"].ToString() + "</a>";
                 Sds.Tables[0].Rows[i]["Edit"] = "<a href=\"Edit.aspx?HrefID=" + Sds.Tables[0].Rows[i]["HrefID"].ToString() + "\">修改</a>";
                 Sds.Tables[0].Rows[i]["Remove"] = "<a href=\"Remove.aspx?HrefID=" + Sds.Tables[0].Rows[i]["HrefID"].ToString() + "\">删除</a>";

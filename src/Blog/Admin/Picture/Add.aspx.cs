@@ -52,7 +52,7 @@ namespace MelraTor.MyBlog.Blog.Admin.Picture
 
 			for (int i=0; i<ds.Tables[0].Rows.Count; i++) 
 			{
-				ds.Tables[0].Rows[i]["CategoryStr"] = "<a href=\"Picture.aspx?CategoryID=" + ds.Tables[0].Rows[i]["CategoryID"].ToString() + "\">" + ds.Tables[0].Rows[i]["Name"].ToString() + "</a>";
+				ds.Tables[0].Rows[i]["CategoryStr"] = "<a href=\"Picture.aspx?CategoryID=" + ds.Tables[0].Rows[i]["CategoryID"].ToString() + "\">" + HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["Name"].ToString()) + "</a>";
 			}
 
 			pictureCategory.DataSource = ds.Tables[0].DefaultView;

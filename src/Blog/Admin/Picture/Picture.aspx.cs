@@ -1,4 +1,5 @@
 using System;
+using System.Web;
 using System.Configuration;
 using System.Data;
 using System.Web.UI;
@@ -50,7 +51,7 @@ namespace MelraTor.MyBlog.Blog.Admin.Picture
 
 			for (int i=0; i<ds.Tables[0].Rows.Count; i++) 
 			{
-				ds.Tables[0].Rows[i]["CategoryStr"] = "<a href=\"Picture.aspx?CategoryID=" + ds.Tables[0].Rows[i]["CategoryID"].ToString() + "\">" + ds.Tables[0].Rows[i]["Name"].ToString() + "</a>";
+				ds.Tables[0].Rows[i]["CategoryStr"] = "<a href=\"Picture.aspx?CategoryID=" + ds.Tables[0].Rows[i]["CategoryID"].ToString() + "\">" + HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["Name"].ToString()) + "</a>";
 			}
 
 			pictureCategory.DataSource = ds.Tables[0].DefaultView;

@@ -8,7 +8,7 @@
 <uc1:Header1 id="header" runat="server" />
 <asp:DataList id="categoryList" runat="server">
 	<HeaderTemplate>名称 | 描述</HeaderTemplate>
-	<ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Name") %> | <%# DataBinder.Eval(Container.DataItem, "Description") %>
+	<ItemTemplate><%# HttpUtility.HtmlEncode(DataBinder.Eval(Container.DataItem, "Name").ToString()) %> | <%# HttpUtility.HtmlEncode(DataBinder.Eval(Container.DataItem, "Description").ToString()) %>
 		<%# DataBinder.Eval(Container.DataItem, "Edit") %> <%# DataBinder.Eval(Container.DataItem, "Remove") %></ItemTemplate>
 </asp:DataList>
 <webdiyer:AspNetPager id="pager" runat="server" OnPageChanged="ChangePage" />

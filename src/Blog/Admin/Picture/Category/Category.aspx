@@ -8,7 +8,7 @@
 <uc1:Header1 id="header" runat="server" />
 <h3>相册</h3>
 <asp:DataList id="categoryList" runat="server">
-	<ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Name") %> &nbsp; <%# DataBinder.Eval(Container.DataItem, "Description") %> &nbsp; <%# DataBinder.Eval(Container.DataItem, "Edit") %> &nbsp; <%# DataBinder.Eval(Container.DataItem, "Remove") %></ItemTemplate>
+	<ItemTemplate><%# HttpUtility.HtmlEncode(DataBinder.Eval(Container.DataItem, "Name").ToString()) %> &nbsp; <%# HttpUtility.HtmlEncode(DataBinder.Eval(Container.DataItem, "Description").ToString()) %> &nbsp; <%# DataBinder.Eval(Container.DataItem, "Edit") %> &nbsp; <%# DataBinder.Eval(Container.DataItem, "Remove") %></ItemTemplate>
 </asp:DataList>
 <webdiyer:AspNetPager id="pager" runat="server" OnPageChanged="ChangePage" />
 </form>
