@@ -69,6 +69,8 @@ namespace MelraTor.MyBlog
 
 				// Session.Timeout is in minutes, so 480 keeps an idle session for eight hours.
 				Session.Timeout = 480;			
+				// 删除链接所带的口令，防止他站借用户的会话发起删除
+				Session["Key"]=Guid.NewGuid().ToString("N");
 				this.Page.Response.Redirect("/Success.aspx?flag=login");
 			}
 			else

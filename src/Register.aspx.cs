@@ -104,6 +104,8 @@ namespace MelraTor.MyBlog
 				Session["Blog"]=bVO;		
 				// 480 minutes, the same timeout that login uses.
 				Session.Timeout = 480;			
+				// 删除链接所带的口令，防止他站借用户的会话发起删除
+				Session["Key"]=Guid.NewGuid().ToString("N");
 				this.Page.Response.Redirect("/Success.aspx?flag=register");
 			}
 			else

@@ -70,7 +70,7 @@ namespace MelraTor.MyBlog.Blog.Admin.Article
 						HttpUtility.HtmlEncode(cDAO.Load(Convert.ToInt32(dsArticle.Tables[0].Rows[i]["CategoryID"])).Name);
 				dsArticle.Tables[0].Rows[i]["Info"]="<a href=\"View.aspx?ArticleID="+dsArticle.Tables[0].Rows[i]["ArticleID"].ToString()+"\">浏览</a>";
 				dsArticle.Tables[0].Rows[i]["Edit"]="<a href=\"Edit.aspx?ArticleID="+dsArticle.Tables[0].Rows[i]["ArticleID"].ToString()+"\">修改</a>";
-				dsArticle.Tables[0].Rows[i]["Remove"]="<a href=\"Remove.aspx?ArticleID="+dsArticle.Tables[0].Rows[i]["ArticleID"].ToString()+"\">删除</a>";
+				dsArticle.Tables[0].Rows[i]["Remove"]="<a href=\"Remove.aspx?ArticleID="+dsArticle.Tables[0].Rows[i]["ArticleID"].ToString()+"&Key="+Session["Key"]+"\">删除</a>";
 			}
 			articleList.DataSource = dsArticle.Tables[0].DefaultView;
 			articleList.DataBind();

@@ -28,7 +28,7 @@ namespace MelraTor.MyBlog.Blog.Admin.Article
 				{
 					int articaleID = Convert.ToInt32(Page.Request.QueryString["ArticleID"]);
 					ArticleVO avo = aDAO.Load(articaleID);
-					if(avo.BlogID!=blog.BlogID)
+					if(avo.BlogID!=blog.BlogID || Page.Request.QueryString["Key"] != (string)Session["Key"])
 					{
 						Page.Response.Redirect("/Error.aspx?flag=delarticle");
 						return;

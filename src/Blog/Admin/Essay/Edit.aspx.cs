@@ -77,7 +77,7 @@ namespace MelraTor.MyBlog.Blog.Admin.Essay
 		private void SetTextBox()
 		{
 			this.content.ButtonPath = "/Images/FTB/MyBlog/";
-			this.content.ImageGalleryPath = "/Images/localhost/";
+			this.content.ImageGalleryPath = "/Images/localhost/" + ((BlogVO) Session["Blog"]).BlogID + "/";
 
 			string toolbarsString = 
 				@"ParagraphMenu, FontFacesMenu, FontSizesMenu, FontForeColorsMenu, FontForeColorPicker, FontBackColorsMenu, FontBackColorPicker, Bold, 
@@ -118,6 +118,11 @@ namespace MelraTor.MyBlog.Blog.Admin.Essay
 				
 				int EssayID = Convert.ToInt32(this.Request.QueryString["EssayID"]) ;
 				EssayVO essayVO = eDAO.Load(EssayID) ;
+				if(essayVO.BlogID != blogVO.BlogID)
+				{
+					this.Response.Redirect("/Error.aspx?flag=editessay") ;
+					return ;
+				}
 				
 				essayVO.BlogID = blogVO.BlogID ;
 				essayVO.CategoryID = Convert.ToInt32(this.categoryID.SelectedValue) ;

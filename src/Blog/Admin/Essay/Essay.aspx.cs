@@ -74,7 +74,7 @@ namespace MelraTor.MyBlog.Blog.Admin.Essay
 				ds2.Tables[0].Rows[i]["Category"] = HttpUtility.HtmlEncode(cDAO.Load(Convert.ToInt32(ds2.Tables[0].Rows[i]["CategoryID"])).Name);
 				ds2.Tables[0].Rows[i]["Info"] = "<a href=\"View.aspx?EssayID=" + ds2.Tables[0].Rows[i]["EssayID"].ToString() + "\">浏览</a>" ;
 				ds2.Tables[0].Rows[i]["Edit"] = "<a href=\"Edit.aspx?EssayID=" + ds2.Tables[0].Rows[i]["EssayID"].ToString() + "\">修改</a>" ;
-				ds2.Tables[0].Rows[i]["Remove"] = "<a href=\"Remove.aspx?EssayID=" + ds2.Tables[0].Rows[i]["EssayID"].ToString() + "\">删除</a>" ;
+				ds2.Tables[0].Rows[i]["Remove"] = "<a href=\"Remove.aspx?EssayID=" + ds2.Tables[0].Rows[i]["EssayID"].ToString() + "&Key=" + Session["Key"] + "\">删除</a>" ;
 			}
 			this.essayList.DataSource = ds2.Tables[0].DefaultView ;
 			this.essayList.DataBind() ;

@@ -22,6 +22,11 @@ namespace MelraTor.MyBlog.Blog.Admin.Essay
 				BlogVO blogVO = (BlogVO) Session["Blog"] ;
 				
 				int EssayID = Convert.ToInt32(this.Request.QueryString["EssayID"]) ;
+				if(this.eDAO.Load(EssayID).BlogID != blogVO.BlogID || this.Request.QueryString["Key"] != (string)Session["Key"])
+				{
+					this.Response.Redirect("/Error.aspx?flag=delessay") ;
+					return ;
+				}
 				int res = this.eDAO.Delete(EssayID) ;
 				
 				if (res > 0)

@@ -36,7 +36,7 @@ namespace MelraTor.MyBlog.Blog.Admin.FeedBack
                 ds.Tables[0].Rows[i]["Subject"] = "<a href=\"View.aspx?FeedBackID=" + ds.Tables[0].Rows[i]["FeedBackID"].ToString() + "\">" + HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["Subject"].ToString()) + "</a>";
                 ds.Tables[0].Rows[i]["Category"] = HttpUtility.HtmlEncode(cDAO.Load(Convert.ToInt32(ds.Tables[0].Rows[i]["CategoryID"])).Name);
                 ds.Tables[0].Rows[i]["Username"] = MelraTor.MyBlog.Blog.View.FeedbackLink(ds.Tables[0].Rows[i]["Url"].ToString(),ds.Tables[0].Rows[i]["Username"].ToString());
-                ds.Tables[0].Rows[i]["Remove"] = "<a href=\"Remove.aspx?FeedBackID=" + ds.Tables[0].Rows[i]["FeedBackID"].ToString() + "\">删除</a>";
+                ds.Tables[0].Rows[i]["Remove"] = "<a href=\"Remove.aspx?FeedBackID=" + ds.Tables[0].Rows[i]["FeedBackID"].ToString() + "&Key=" + Session["Key"] + "\">删除</a>";
             }
             feedbackList.DataSource = ds.Tables[0].DefaultView;
             feedbackList.DataBind();

@@ -18,6 +18,11 @@ namespace MelraTor.MyBlog.Blog.Admin.FeedBack
                 else
                 {
                     int FeedBackID = Convert.ToInt32(Page.Request.QueryString["FeedBackID"]);
+                    if(fDAO.Load(FeedBackID).BlogID != vo.BlogID || Page.Request.QueryString["Key"] != (string)Session["Key"])
+                    {
+                        Page.Response.Redirect("/Error.aspx?flag=delfeedback");
+                        return;
+                    }
                     int count = fDAO.Delete(FeedBackID);
                     if(count > 0) 
                         Page.Response.Redirect("/Success.aspx?flag=delfeedback");

@@ -39,7 +39,7 @@ namespace MelraTor.MyBlog.Blog.Admin.FeedBack
                 {
                     ds.Tables[0].Rows[i]["Subject"] = HttpUtility.HtmlEncode(ds.Tables[0].Rows[i]["Subject"].ToString());
                     if(Convert.ToInt32(ds.Tables[0].Rows[i]["FeedBackID"].ToString()) == feedbackvo.FeedBackID)
-                        ds.Tables[0].Rows[i]["Subject"] = "<font color=red>" + ds.Tables[0].Rows[i]["Subject"].ToString() + "</font>&nbsp;&nbsp;&nbsp;<a href=\"Remove.aspx?FeedBackID=" + ds.Tables[0].Rows[i]["FeedBackID"].ToString() + "\">删除</a>";
+                        ds.Tables[0].Rows[i]["Subject"] = "<font color=red>" + ds.Tables[0].Rows[i]["Subject"].ToString() + "</font>&nbsp;&nbsp;&nbsp;<a href=\"Remove.aspx?FeedBackID=" + ds.Tables[0].Rows[i]["FeedBackID"].ToString() + "&Key=" + Session["Key"] + "\">删除</a>";
                     ds.Tables[0].Rows[i]["Username"] = MelraTor.MyBlog.Blog.View.FeedbackLink(ds.Tables[0].Rows[i]["Url"].ToString(),ds.Tables[0].Rows[i]["Username"].ToString());
                 }
                 feedbackList.DataSource = ds.Tables[0].DefaultView;

@@ -89,6 +89,11 @@ namespace MelraTor.MyBlog.Blog.Admin.Href
                 BlogVO blogvo = (BlogVO)Session["Blog"];
                 int HrefID = Convert.ToInt32(Page.Request.QueryString["HrefID"]);
                 HrefVO vo = hDAO.Load(HrefID);
+                if(vo.BlogID != blogvo.BlogID)
+                {
+                    Page.Response.Redirect("/Error.aspx?flag=edithref");
+                    return;
+                }
                 vo.BlogID = blogvo.BlogID;
                 vo.CategoryID = Convert.ToInt32(categoryID.SelectedValue);
                 vo.Name = name.Text;

@@ -52,7 +52,7 @@ namespace MelraTor.MyBlog.Blog.Admin.Href
                 Sds.Tables[0].Rows[i]["Category"] = HttpUtility.HtmlEncode(cDAO.Load(Convert.ToInt32(Sds.Tables[0].Rows[i]["CategoryID"])).Name);
                 Sds.Tables[0].Rows[i]["Url"] = "<a href=\"http://" + Sds.Tables[0].Rows[i]["Url"].ToString() + "\" target=\"_blank\">" + Sds.Tables[0].Rows[i]["Url"].ToString() + "</a>";
                 Sds.Tables[0].Rows[i]["Edit"] = "<a href=\"Edit.aspx?HrefID=" + Sds.Tables[0].Rows[i]["HrefID"].ToString() + "\">修改</a>";
-                Sds.Tables[0].Rows[i]["Remove"] = "<a href=\"Remove.aspx?HrefID=" + Sds.Tables[0].Rows[i]["HrefID"].ToString() + "\">删除</a>";
+                Sds.Tables[0].Rows[i]["Remove"] = "<a href=\"Remove.aspx?HrefID=" + Sds.Tables[0].Rows[i]["HrefID"].ToString() + "&Key=" + Session["Key"] + "\">删除</a>";
             }
             hrefList.DataSource = Sds.Tables[0].DefaultView;
             hrefList.DataBind();

@@ -18,6 +18,11 @@ namespace MelraTor.MyBlog.Blog.Admin.Href
                 else
                 {
                     int HrefID = Convert.ToInt32(Page.Request.QueryString["HrefID"]);
+                    if(hDAO.Load(HrefID).BlogID != vo.BlogID || Page.Request.QueryString["Key"] != (string)Session["Key"])
+                    {
+                        Page.Response.Redirect("/Error.aspx?flag=delhref");
+                        return;
+                    }
                     int count = hDAO.Delete(HrefID);
                     if(count > 0)
                         Page.Response.Redirect("/Success.aspx?flag=delhref");

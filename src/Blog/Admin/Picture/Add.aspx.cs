@@ -177,6 +177,7 @@ namespace MelraTor.MyBlog.Blog.Admin.Picture
 								imageResize.Dispose();
 							}
 						}
+						else back = -1;
 					}
 					catch (Exception err) 
 					{

@@ -111,6 +111,11 @@ namespace MelraTor.MyBlog.Blog.Admin.Picture
 
 				//加载表中数据
 				PictureVO PictureEntity = pDAO.Load(PictureID);
+				if (PictureEntity.BlogID != BlogEntity.BlogID) 
+				{
+					Page.Response.Redirect("/Error.aspx?flag=editpicture");
+					return;
+				}
 
 				//图像路径
 				string imageSaveFolder = Server.MapPath("/") + ConfigurationSettings.AppSettings["ImageSavePath"].ToString() + BlogEntity.BlogID + "/" + categoryID.SelectedValue + "/";
@@ -217,7 +222,7 @@ namespace MelraTor.MyBlog.Blog.Admin.Picture
 				PictureEntity.Subject = subject.Text;
 				if (imageChanged) PictureEntity.ImageUrl = currentTime;
 
-				back += pDAO.Update(PictureEntity);
+				if (back == 0) back += pDAO.Update(PictureEntity);
 			
 				//判断是否修改成功
 				if (back > 0) Page.Response.Redirect("/Success.aspx?flag=editpicture");

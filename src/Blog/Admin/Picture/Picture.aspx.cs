@@ -73,7 +73,7 @@ namespace MelraTor.MyBlog.Blog.Admin.Picture
 				if (ds2.Tables[0].Rows[i]["Subject"].ToString().Length>8) ds2.Tables[0].Rows[i]["Subject"] = ds2.Tables[0].Rows[i]["Subject"].ToString().Substring(0, 8) + "…";
 
 				ds2.Tables[0].Rows[i]["Edit"] = "<a href=\"Edit.aspx?PictureID=" + ds2.Tables[0].Rows[i]["PictureID"].ToString() + "\">修改</a>";
-				ds2.Tables[0].Rows[i]["Remove"] = "<a href=\"Remove.aspx?PictureID=" + ds2.Tables[0].Rows[i]["PictureID"].ToString() + "\">删除</a>";
+				ds2.Tables[0].Rows[i]["Remove"] = "<a href=\"Remove.aspx?PictureID=" + ds2.Tables[0].Rows[i]["PictureID"].ToString() + "&Key=" + Session["Key"] + "\">删除</a>";
 			}
 
 			pictureList.DataSource = ds2.Tables[0].DefaultView;

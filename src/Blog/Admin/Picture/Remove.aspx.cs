@@ -25,6 +25,11 @@ namespace MelraTor.MyBlog.Blog.Admin.Picture
 					int PictureID = Convert.ToInt32(Page.Request.QueryString["PictureID"]);
 
 					PictureVO PictureEntity = pDAO.Load(PictureID);
+					if (PictureEntity.BlogID != BlogEntity.BlogID || Page.Request.QueryString["Key"] != (string)Session["Key"]) 
+					{
+						Page.Response.Redirect("/Error.aspx?flag=delpicture");
+						return;
+					}
 
 					//图像路径
 					string imageSaveFolder = Server.MapPath("/") + ConfigurationSettings.AppSettings["ImageSavePath"].ToString() + BlogEntity.BlogID + "\\" + PictureEntity.CategoryID + "\\";

@@ -30,7 +30,7 @@ namespace MelraTor.MyBlog.Blog.Admin.Article.Category
 				{
 					int cid = Convert.ToInt32(Page.Request.QueryString["CategoryID"]);
 					CategoryVO vo = cDAO.Load(cid);
-					if(vo.BlogID!=blog.BlogID)
+					if(vo.BlogID!=blog.BlogID || Page.Request.QueryString["Key"] != (string)Session["Key"])
 					{
 						Page.Response.Redirect("/Error.aspx?flag=delarticlecategory");
 						return;

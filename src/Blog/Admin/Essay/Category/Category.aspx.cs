@@ -48,7 +48,7 @@ namespace MelraTor.MyBlog.Blog.Admin.Essay.Category
 			for(int i = 0 ; i < ds.Tables[0].Rows.Count ; i++)
 			{
 				ds.Tables[0].Rows[i]["Edit"] = "<a href=\"Edit.aspx?CategoryID=" + ds.Tables[0].Rows[i]["CategoryID"].ToString() + "\">修改</a>" ;
-				ds.Tables[0].Rows[i]["Remove"] = "<a href=\"Remove.aspx?CategoryID=" + ds.Tables[0].Rows[i]["CategoryID"].ToString() + "\">删除</a>" ;
+				ds.Tables[0].Rows[i]["Remove"] = "<a href=\"Remove.aspx?CategoryID=" + ds.Tables[0].Rows[i]["CategoryID"].ToString() + "&Key=" + Session["Key"] + "\">删除</a>" ;
 			}
 			this.categoryList.DataSource = ds.Tables[0].DefaultView ;
 			this.categoryList.DataBind() ;

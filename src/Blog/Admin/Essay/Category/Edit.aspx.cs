@@ -69,6 +69,11 @@ namespace MelraTor.MyBlog.Blog.Admin.Essay.Category
 				
 				int CategoryID = Convert.ToInt32(this.Request.QueryString["CategoryID"]) ;
 				CategoryVO categoryVO = cDAO.Load(CategoryID) ;
+				if(categoryVO.BlogID != blogVO.BlogID)
+				{
+					this.Response.Redirect("/Error.aspx?flag=editessaycategory") ;
+					return ;
+				}
 				
                 categoryVO.Name = this.name.Text ;
                 categoryVO.Description = this.description.Text ;

@@ -28,6 +28,11 @@ namespace MelraTor.MyBlog.Blog.Admin.Essay.Category
 				else
 				{
 					int CategoryID = Convert.ToInt32(this.Request.QueryString["CategoryID"]) ;
+					if(cDAO.Load(CategoryID).BlogID != blogVO.BlogID || this.Request.QueryString["Key"] != (string)Session["Key"])
+					{
+						this.Response.Redirect("/Error.aspx?flag=delessaycategory") ;
+						return ;
+					}
 					int res = cDAO.Delete(CategoryID) ;
 					
 					if (res > 0)

@@ -58,6 +58,11 @@ namespace MelraTor.MyBlog.Blog.Admin.Href.Category
                 BlogVO blogvo = (BlogVO)Session["Blog"];
                 int CategoryID = Convert.ToInt32(Page.Request.QueryString["CategoryID"]);
                 CategoryVO vo = cDAO.Load(CategoryID);
+                if(vo.BlogID != blogvo.BlogID)
+                {
+                    Page.Response.Redirect("/Error.aspx?flag=edithrefcategory");
+                    return;
+                }
                 vo.Name = name.Text;
                 vo.Description = description.Text;
                 int count = cDAO.Update(vo);	

@@ -18,6 +18,11 @@ namespace MelraTor.MyBlog.Blog.Admin.Href.Category
                 else
                 {
                     int CategoryID = Convert.ToInt32(Page.Request.QueryString["CategoryID"]);
+                    if(cDAO.Load(CategoryID).BlogID != vo.BlogID || Page.Request.QueryString["Key"] != (string)Session["Key"])
+                    {
+                        Page.Response.Redirect("/Error.aspx?flag=delhrefcategory");
+                        return;
+                    }
                     int count = cDAO.Delete(CategoryID);
                     if(count > 0)
                         Page.Response.Redirect("/Success.aspx?flag=delhrefcategory");

@@ -1,5 +1,6 @@
 using System;
 using System.Web.UI;
+using MelraTor.MyBlog.Core.Blog;
 using MelraTor.MyBlog.Core.Category;
 
 namespace MelraTor.MyBlog.Blog.Admin.Picture.Category
@@ -61,6 +62,11 @@ namespace MelraTor.MyBlog.Blog.Admin.Picture.Category
 				int CategoryID = Convert.ToInt32(Page.Request.QueryString["CategoryID"]);
 
 				CategoryVO CategoryEntity = cDAO.Load(CategoryID);
+				if (CategoryEntity.BlogID != ((BlogVO)Session["Blog"]).BlogID) 
+				{
+					Page.Response.Redirect("/Error.aspx?flag=editpicturecategory");
+					return;
+				}
 
 				CategoryEntity.Name = name.Text;
 				CategoryEntity.Description = description.Text;

@@ -21,6 +21,11 @@ namespace MelraTor.MyBlog.Blog.Admin.Picture.Category
 				else 
 				{
 					int CategoryID = Convert.ToInt32(Page.Request.QueryString["CategoryID"]);
+					if (cDAO.Load(CategoryID).BlogID != BlogEntity.BlogID || Page.Request.QueryString["Key"] != (string)Session["Key"]) 
+					{
+						Page.Response.Redirect("/Error.aspx?flag=delpicturecategory");
+						return;
+					}
 
 					cDAO.path = Server.MapPath("/");
 					int back = cDAO.Delete(CategoryID);
