@@ -48,11 +48,11 @@ namespace Site.Tests
 			Assert.Contains("文章修改成功", browser.Post(("subject", "改过"), ("content", "<p>新的</p>"), ("editButton", "修改")));
 			Assert.Contains("<p>新的</p>", browser.Get(Admin + "View.aspx?ArticleID=" + id));
 
-			Assert.Contains("文章删除成功", browser.Get(Admin + "Remove.aspx?ArticleID=" + id));
+			Assert.Contains("文章删除成功", browser.Remove(Admin + "Remove.aspx?ArticleID=" + id));
 			Assert.DoesNotContain("改过", browser.Get(Admin + "Article.aspx"));
 			Assert.Contains("短文 |", browser.Html);
 
-			Assert.Contains("文章分类删除成功", browser.Get(Admin + "Category/Remove.aspx?CategoryID=" + category));
+			Assert.Contains("文章分类删除成功", browser.Remove(Admin + "Category/Remove.aspx?CategoryID=" + category));
 			Assert.DoesNotContain("短文", browser.Get(Admin + "Article.aspx"));
 		}
 	}

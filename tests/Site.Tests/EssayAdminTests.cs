@@ -47,7 +47,7 @@ namespace Site.Tests
 			Assert.Contains("随笔分类修改成功", browser.Post(("name", "丙"), ("description", "d"), ("editButton", "修改")));
 			Assert.Contains("丙 | d", browser.Get(Admin + "Category/Category.aspx"));
 
-			Assert.Contains("随笔分类删除成功", browser.Get(Admin + "Category/Remove.aspx?CategoryID=" + id));
+			Assert.Contains("随笔分类删除成功", browser.Remove(Admin + "Category/Remove.aspx?CategoryID=" + id));
 			Assert.DoesNotContain("丙", browser.Get(Admin + "Category/Category.aspx"));
 		}
 
@@ -69,7 +69,7 @@ namespace Site.Tests
 			Assert.Contains("随笔修改成功", browser.Post(("subject", "改过"), ("content", "<p>新的</p>"), ("editButton", "修改")));
 			Assert.Contains("<p>新的</p>", browser.Get(Admin + "View.aspx?EssayID=" + id));
 
-			Assert.Contains("随笔删除成功", browser.Get(Admin + "Remove.aspx?EssayID=" + id));
+			Assert.Contains("随笔删除成功", browser.Remove(Admin + "Remove.aspx?EssayID=" + id));
 			Assert.DoesNotContain("改过", browser.Get(Admin + "Essay.aspx"));
 		}
 
@@ -108,7 +108,7 @@ namespace Site.Tests
 			AddEssay(browser, "甲二", a);
 			AddEssay(browser, "乙一", b);
 
-			Assert.Contains("随笔分类删除成功", browser.Get(Admin + "Category/Remove.aspx?CategoryID=" + a));
+			Assert.Contains("随笔分类删除成功", browser.Remove(Admin + "Category/Remove.aspx?CategoryID=" + a));
 			list = browser.Get(Admin + "Essay.aspx");
 			Assert.DoesNotContain("甲", list);
 			Assert.Contains("乙一 |", list);

@@ -37,7 +37,7 @@ namespace Site.Tests
 			Assert.Contains("<font color=red>第一条评论</font>", view);
 			Assert.Contains("第二条评论内容", view);
 
-			Assert.Contains("评论删除成功", blogger.Get("/Blog/Admin/FeedBack/Remove.aspx?FeedBackID=" + first));
+			Assert.Contains("评论删除成功", blogger.Remove("/Blog/Admin/FeedBack/Remove.aspx?FeedBackID=" + first));
 			Assert.DoesNotContain("第一条评论", blogger.Get("/Blog/Admin/FeedBack/FeedBack.aspx"));
 			Assert.Equal("1", Span(visitor.Get(essay), "lbl_feedback"));
 

@@ -55,9 +55,9 @@ namespace Site.Tests
 			Assert.Contains("链接分类修改成功", b.Post(("name", "好友"), ("description", "好友们"), ("editButton", "修改")));
 			Assert.Contains("好友", b.Get("/Blog/Admin/Href/Category/Category.aspx"));
 
-			Assert.Contains("链接删除成功", b.Get("/Blog/Admin/Href/Remove.aspx?HrefID=" + Id(b.Get("/Blog/Admin/Href/Href.aspx"), "HrefID")));
+			Assert.Contains("链接删除成功", b.Remove("/Blog/Admin/Href/Remove.aspx?HrefID=" + Id(b.Get("/Blog/Admin/Href/Href.aspx"), "HrefID")));
 			Assert.DoesNotContain("example.org", b.Get("/Blog/Admin/Href/Href.aspx"));
-			Assert.Contains("链接分类删除成功", b.Get("/Blog/Admin/Href/Category/Remove.aspx?CategoryID=" + category));
+			Assert.Contains("链接分类删除成功", b.Remove("/Blog/Admin/Href/Category/Remove.aspx?CategoryID=" + category));
 			Assert.DoesNotContain("好友", b.Get("/Blog/Admin/Href/Category/Category.aspx"));
 		}
 
@@ -83,7 +83,7 @@ namespace Site.Tests
 			Assert.Equal(new[] { 600, 120, 500 }, Widths(folder));
 			Assert.DoesNotContain(Path.GetFileName(thumb), Directory.GetFiles(folder).Select(Path.GetFileName));
 
-			Assert.Contains("照片删除成功", b.Get("/Blog/Admin/Picture/Remove.aspx?PictureID=" + picture));
+			Assert.Contains("照片删除成功", b.Remove("/Blog/Admin/Picture/Remove.aspx?PictureID=" + picture));
 			Assert.Empty(Directory.GetFiles(folder));
 		}
 
@@ -107,7 +107,7 @@ namespace Site.Tests
 			b.PostBack("pager", "2");
 			Assert.Single(Regex.Matches(b.Html, "View.aspx\\?PictureID="));
 
-			Assert.Contains("相册删除成功", b.Get("/Blog/Admin/Picture/Category/Remove.aspx?CategoryID=" + album));
+			Assert.Contains("相册删除成功", b.Remove("/Blog/Admin/Picture/Category/Remove.aspx?CategoryID=" + album));
 			Assert.False(Directory.Exists(folder));
 			Assert.DoesNotContain("PictureID=", b.Get("/Blog/Admin/Picture/Picture.aspx"));
 		}

@@ -139,6 +139,17 @@ namespace Site.Tests
 		}
 
 		/// <summary>
+		/// Opens a remove page as a 删除 link on its list page does, with the key the list puts on
+		/// its links.
+		/// </summary>
+		public string Remove(string path)
+		{
+			var folder = path.Substring(0, path.LastIndexOf('/'));
+			Get(folder + folder.Substring(folder.LastIndexOf('/')) + ".aspx");
+			return Get(path + "&Key=" + Regex.Match(Html, "Key=(\\w+)").Groups[1].Value);
+		}
+
+		/// <summary>
 		/// What a link or button that calls __doPostBack does.
 		/// </summary>
 		public string PostBack(string target, string argument = "") => Post(("__EVENTTARGET", target), ("__EVENTARGUMENT", argument));

@@ -109,13 +109,16 @@ namespace MyBlog.Pages {
         /// Initializes component by invoking <see cref="DataLoader.GetPost(string)"/>.
         /// </summary>
         protected override async Task OnParametersSetAsync() {
+            IsError = false;
             try {
                 // OnParametersSetAsync runs again whenever PostFileName changes, so moving between
                 // posts through the same route reloads the post.
                 _postInfo = await this.loader.GetPost(this.PostFileName);
             } catch (HttpRequestException) {
                 // Only HttpRequestException is turned into the error message; any other exception
-                // from GetPost propagates out of the lifecycle method.
+                // from GetPost propagates out of the lifecycle method. The post shown before is
+                // dropped, so the error text takes its place.
+                _postInfo = null;
                 IsError = true;
             }
         }
