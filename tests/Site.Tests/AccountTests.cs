@@ -22,6 +22,35 @@ namespace Site.Tests
 		}
 
 		[Fact]
+		public void PasswordsAreStoredAsSaltedHashesAndChanged()
+		{
+			var name = Browser.NewName();
+			var browser = new Browser();
+			browser.Register(name);
+			var other = Browser.NewName();
+			new Browser().Register(other);
+			var stored = (string)SiteFixture.Sql("select Password from Blog where Username = $0", name);
+			Assert.NotEqual("secret", stored);
+			Assert.NotEqual(stored, SiteFixture.Sql("select Password from Blog where Username = $0", other));
+
+			browser.Get("/Blog/EditPass.aspx");
+			Assert.Contains("密码修改成功", browser.Post(("oldpassword", "secret"), ("password", "new"), ("password1", "new"), ("editButton", "修改")));
+			Assert.Contains("登录失败", new Browser().LogIn(name, "secret"));
+			Assert.Contains("登录成功", new Browser().LogIn(name, "new"));
+		}
+
+		[Fact]
+		public void ARegistrationThatFailsValidationIsNotSaved()
+		{
+			var name = Browser.NewName();
+			var browser = new Browser();
+			browser.Get("/Register.aspx");
+			browser.Post(("username", name), ("password", "a"), ("password1", "b"), ("name", "x"), ("email", "x@example.com"), ("RegButton", "注册"));
+			Assert.Equal("/Register.aspx", browser.Url.AbsolutePath);
+			Assert.Contains("登录失败", new Browser().LogIn(name, "a"));
+		}
+
+		[Fact]
 		public void ATakenNameIsRefused()
 		{
 			var name = Browser.NewName();
@@ -71,6 +100,10 @@ namespace Site.Tests
 			browser.Get("/Logout.aspx");
 			browser.Get("/EnterMyBlog.aspx");
 			Assert.Equal("/Login.aspx", browser.Url.AbsolutePath);
+
+			browser.LogIn("admin", "admin");
+			browser.Get("/EnterMyBlog.aspx");
+			Assert.Equal("/Admin/Blog.aspx", browser.Url.AbsolutePath);
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -47,6 +48,73 @@ namespace Site.Tests
 			Assert.Contains("暂无分类", html);
 			Assert.Matches("<b>朋友</b>\\s*<table[^>]*>\\s*<tr>\\s*<td><a href=\"http://example.com\" target=\"_blank\">例子</a>", html);
 			Assert.Matches("Photo.aspx\\?BlogID=" + blogID + "&CategoryID=\\d+\">旅行&nbsp;\\(0\\)</a>", html);
+		}
+
+		[Fact]
+		public void NamesAreShownAsTheTextTyped()
+		{
+			var browser = new Browser();
+			var name = Browser.NewName();
+			browser.Get("/Register.aspx");
+			browser.Post(("username", name), ("password", "secret"), ("password1", "secret"), ("name", "名 & 号"), ("email", name + "@example.com"),
+				("subject", "题 & 目"), ("description", "述 & 说"), ("RegButton", "注册"));
+			var blogID = int.Parse(Regex.Match(browser.Html, "BlogID=(\\d+)").Groups[1].Value);
+			browser.AddEssayCategory("分 & 类");
+			browser.Get("/Blog/Admin/Picture/Category/Add.aspx");
+			browser.Post(("name", "相 & 册"), ("description", "相册"), ("addButton", "添加"));
+			browser.Get("/Blog/Admin/Href/Category/Add.aspx");
+			browser.Post(("name", "友 & 邻"), ("description", "友邻"), ("addButton", "添加"));
+			browser.Get("/Blog/Admin/Href/Add.aspx");
+			browser.Post(("name", "例子"), ("url", "example.com"), ("addButton", "添加"));
+			var hrefID = Regex.Match(browser.Get("/Blog/Admin/Href/Href.aspx"), "HrefID=(\\d+)").Groups[1].Value;
+			SiteFixture.Sql("update Blog set EssayCount = 1000 where BlogID = $0", blogID);
+
+			var pages = new[] { "/Blog/Blog.aspx?BlogID=" + blogID, "/", "/Blog/Admin/Href/Add.aspx", "/Blog/Admin/Picture/Picture.aspx" }
+				.Select(page => browser.Get(page)).ToList();
+			var admin = new Browser();
+			admin.LogIn("admin", "admin");
+			pages.Add(admin.Get("/Admin/Blog.aspx"));
+			pages.Add(browser.Get("/Blog/Admin/Href/Edit.aspx?HrefID=" + hrefID));
+			foreach (var (page, text) in new[] { (0, "题 & 目"), (0, "述 & 说"), (0, "分 & 类"), (0, "相 & 册"), (0, "友 & 邻"), (1, "题 & 目"),
+				(2, "友 & 邻"), (2, "题 & 目"), (3, "相 & 册"), (4, "名 & 号"), (5, "友 & 邻") })
+			{
+				Assert.Contains(text.Replace("&", "&amp;"), pages[page]);
+				Assert.DoesNotContain(text, pages[page]);
+			}
+		}
+
+		[Fact]
+		public void TheCalendarLinksTheEssayDaysOfTheMonthShown()
+		{
+			var browser = new Browser();
+			var blogID = NewBlog(browser, "新年");
+			// Essays take the time they are added: this one moves to January 2027, and 32 more on
+			// two days of it come back in no order of day.
+			SiteFixture.Sql("update Essay set [Time] = '2027-01-05 08:00:00' where BlogID = $0", blogID);
+			for (var i = 0; i < 32; i++)
+				SiteFixture.Sql("insert into Essay([Subject],Content,[Time],[View],FeedBack,CategoryID,BlogID) values('日','日',$0,0,0,0,$1)",
+					i % 2 == 0 ? "2027-01-10 08:00:00" : "2027-01-20 08:00:00", blogID);
+			browser.Get("/Blog/Blog.aspx?BlogID=" + blogID);
+			browser.PostBack("calendar$entryCal", "V" + (new DateTime(2027, 1, 1) - new DateTime(2000, 1, 1)).Days);
+			foreach (var day in new[] { 5, 10, 20 })
+				Assert.Contains("Essay.aspx?BlogID=" + blogID + "&year=2027&month=1&day=" + day + " ", browser.Html);
+		}
+
+		[Fact]
+		public void TheMonthListsCountThisBlogsEntriesOnly()
+		{
+			var other = new Browser();
+			NewBlog(other, "别家一", "别家二");
+			ArticleAdminTests.AddCategory(other, "别家");
+			ArticleAdminTests.AddArticle(other, "别家文章");
+			var browser = new Browser();
+			var blogID = NewBlog(browser, "本家");
+			ArticleAdminTests.AddCategory(browser, "本家");
+			ArticleAdminTests.AddArticle(browser, "本家文章");
+			var month = DateTime.Now.ToString("yyyy-MM") + "\">" + DateTime.Now.Year + "年" + DateTime.Now.Month + "月&nbsp;(1)";
+			var html = new Browser().Get("/Blog/Blog.aspx?BlogID=" + blogID);
+			Assert.Contains("Essay.aspx?BlogID=" + blogID + "&Doc=" + month, html);
+			Assert.Contains("Default.aspx?BlogID=" + blogID + "&Doc=" + month, html);
 		}
 
 		[Fact]

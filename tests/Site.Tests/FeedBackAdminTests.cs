@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -45,6 +46,29 @@ namespace Site.Tests
 			admin.LogIn("admin", "admin");
 			var row = Regex.Match(admin.Get("/Admin/Blog.aspx"), "BlogID=" + blogID + "\"[\\s\\S]*?</tr>").Value;
 			Assert.Contains($"<td>{name}</td><td>1</td><td>0</td><td>1</td>", Regex.Replace(row, "\\s", ""));
+		}
+
+		[Fact]
+		public void CommentsAreShownAsTheTextTyped()
+		{
+			var blogger = new Browser();
+			var blogID = blogger.Register(Browser.NewName());
+			blogger.AddEssayCategory("读书");
+			blogger.AddEssay("一本书", "<p>书评</p>");
+			var essay = $"/Blog/View.aspx?BlogID={blogID}&essayID=" + Regex.Match(blogger.Get("/Blog/Admin/Essay/Essay.aspx"), "EssayID=(\\d+)").Groups[1].Value;
+			var visitor = new Browser();
+			visitor.Get(essay);
+			visitor.Post(("subject", "好 & 坏"), ("username", "路 & 人"), ("url", "http://example.com/?a=1&b=2"), ("content", "内 & 容"), ("addButton", "发表"));
+
+			var list = blogger.Get("/Blog/Admin/FeedBack/FeedBack.aspx");
+			var view = blogger.Get("/Blog/Admin/FeedBack/View.aspx?FeedBackID=" + Regex.Match(list, "FeedBackID=(\\d+)").Groups[1].Value);
+			var texts = new[] { "好 & 坏", "路 & 人", "?a=1&b=2", "内 & 容" };
+			foreach (var (page, count) in new[] { (list, 3), (view, 4), (visitor.Get(essay), 4) })
+				foreach (var text in texts.Take(count))
+				{
+					Assert.Contains(text.Replace("&", "&amp;"), page);
+					Assert.DoesNotContain(text, page);
+				}
 		}
 	}
 }

@@ -11,11 +11,11 @@ namespace Site.Tests
 	public class LinkPictureAdminTests
 	{
 		// A grey 600x300 PNG: wider than ImageResizeWidth (500), so both copies are resized.
-		static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAlgAAAEsCAAAAAA6VpJKAAACHElEQVR42u3SMQ0AAAzDsEIv9KKY9tgQoqRwIBJgLIyFscBYGAtjgbEwFsYCY2EsjAXGwlgYC4yFsTAWGAtjYSwwFsbCWGAsjIWxwFgYC2OBsTAWxgJjYSyMBcbCWBgLjIWxMBYYC2NhLDAWxsJYYCyMhbHAWBgLY4GxMBbGAmNhLIwFxsJYGAuMhbEwFhgLY2EsMBbGwlhgLIyFscBYGAtjgbEwFsYCY2EsjAXGwlgYC2OBsTAWxgJjYSyMBcbCWBgLjIWxMBYYC2NhLDAWxsJYYCyMhbHAWBgLY4GxMBbGAmNhLIwFxsJYGAuMhbEwFhgLY2EsMBbGwlhgLIyFscBYGAtjgbEwFsYCY2EsjAXGwlgYC4yFsTAWGAtjYSwwFsbCWGAsjIWxwFgYC2OBsTAWxgJjYSyMBcbCWBgLjIWxMBbGAmNhLIwFxsJYGAuMhbEwFhgLY2EsMBbGwlhgLIyFscBYGAtjgbEwFsYCY2EsjAXGwlgYC4yFsTAWGAtjYSwwFsbCWGAsjIWxwFgYC2OBsTAWxgJjYSyMBcbCWBgLjIWxMBYYC2NhLDAWxsJYYCyMhbHAWBgLY4GxMBbGAmNhLIwFxsJYGAuMhbEwFhgLY2EsjCUBxsJYGAuMhbEwFhgLY2EsMBbGwlhgLIyFscBYGAtjgbEwFsYCY2EsjAXGwlgYC4yFsTAWGAtjYSwwFsbCWGAsjIWxwFj8G9JTpJIE0cmmAAAAAElFTkSuQmCC");
+		internal static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAlgAAAEsCAAAAAA6VpJKAAACHElEQVR42u3SMQ0AAAzDsEIv9KKY9tgQoqRwIBJgLIyFscBYGAtjgbEwFsYCY2EsjAXGwlgYC4yFsTAWGAtjYSwwFsbCWGAsjIWxwFgYC2OBsTAWxgJjYSyMBcbCWBgLjIWxMBYYC2NhLDAWxsJYYCyMhbHAWBgLY4GxMBbGAmNhLIwFxsJYGAuMhbEwFhgLY2EsMBbGwlhgLIyFscBYGAtjgbEwFsYCY2EsjAXGwlgYC2OBsTAWxgJjYSyMBcbCWBgLjIWxMBYYC2NhLDAWxsJYYCyMhbHAWBgLY4GxMBbGAmNhLIwFxsJYGAuMhbEwFhgLY2EsMBbGwlhgLIyFscBYGAtjgbEwFsYCY2EsjAXGwlgYC4yFsTAWGAtjYSwwFsbCWGAsjIWxwFgYC2OBsTAWxgJjYSyMBcbCWBgLjIWxMBbGAmNhLIwFxsJYGAuMhbEwFhgLY2EsMBbGwlhgLIyFscBYGAtjgbEwFsYCY2EsjAXGwlgYC4yFsTAWGAtjYSwwFsbCWGAsjIWxwFgYC2OBsTAWxgJjYSyMBcbCWBgLjIWxMBYYC2NhLDAWxsJYYCyMhbHAWBgLY4GxMBbGAmNhLIwFxsJYGAuMhbEwFhgLY2EsjCUBxsJYGAuMhbEwFhgLY2EsMBbGwlhgLIyFscBYGAtjgbEwFsYCY2EsjAXGwlgYC4yFsTAWGAtjYSwwFsbCWGAsjIWxwFj8G9JTpJIE0cmmAAAAAElFTkSuQmCC");
 
 		static string Id(string html, string key) => Regex.Match(html, key + "=(\\d+)").Groups[1].Value;
 
-		static string Upload(Browser b, string album, string subject, string fileName)
+		internal static string Upload(Browser b, string album, string subject, string fileName)
 		{
 			b.Get("/Blog/Admin/Picture/Add.aspx");
 			return b.Post(("image", fileName, Png), ("subject", subject), ("categoryID", album), ("addButton", "添加"));
@@ -25,7 +25,7 @@ namespace Site.Tests
 		static int[] Widths(string folder) => new[] { "o_", "t_", "r_" }.Select(prefix =>
 			Directory.GetFiles(folder, prefix + "*.png").Select(f => File.ReadAllBytes(f)).Select(d => d[16] << 24 | d[17] << 16 | d[18] << 8 | d[19]).Single()).ToArray();
 
-		static (int BlogID, string Album, string Folder) NewAlbum(Browser b)
+		internal static (int BlogID, string Album, string Folder) NewAlbum(Browser b)
 		{
 			var blogID = b.Register(Browser.NewName());
 			b.Get("/Blog/Admin/Default.aspx");
@@ -94,6 +94,11 @@ namespace Site.Tests
 			var (_, album, folder) = NewAlbum(b);
 			Assert.DoesNotContain("照片添加成功", Upload(b, album, "文本", "notes.txt"));
 			Assert.Empty(Directory.GetFiles(folder));
+			Assert.DoesNotContain("PictureID=", b.Get("/Blog/Admin/Picture/Picture.aspx"));
+
+			// nor is a picture added with no file
+			b.Get("/Blog/Admin/Picture/Add.aspx");
+			Assert.DoesNotContain("照片添加成功", b.Post(("subject", "空"), ("categoryID", album), ("addButton", "添加")));
 			Assert.DoesNotContain("PictureID=", b.Get("/Blog/Admin/Picture/Picture.aspx"));
 		}
 

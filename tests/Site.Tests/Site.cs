@@ -7,6 +7,7 @@ using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
 using System.Threading;
+using Microsoft.Data.Sqlite;
 using Xunit;
 
 namespace Site.Tests
@@ -20,11 +21,11 @@ namespace Site.Tests
 		public const string BaseUrl = "http://127.0.0.1:8080";
 		public static readonly string Root = FindRoot();
 		readonly Process process;
-		readonly string db = Path.Combine(Path.GetTempPath(), "myblog-test-" + Guid.NewGuid().ToString("N") + ".db");
+		public static readonly string Db = Path.Combine(Path.GetTempPath(), "myblog-test-" + Guid.NewGuid().ToString("N") + ".db");
 
 		public SiteFixture()
 		{
-			var start = new ProcessStartInfo("bash", new[] { "start-site.sh", db }) { WorkingDirectory = Root };
+			var start = new ProcessStartInfo("bash", new[] { "start-site.sh", Db }) { WorkingDirectory = Root };
 			start.Environment["NO_BUILD"] = "1";
 			process = Process.Start(start);
 			using var client = new HttpClient();
@@ -42,11 +43,25 @@ namespace Site.Tests
 			return dir;
 		}
 
+		/// <summary>
+		/// Runs SQL on the site's database file, for what no page sets or shows (an old date, a
+		/// counter, a stored password); the values are $0, $1, ….
+		/// </summary>
+		public static object Sql(string sql, params object[] values)
+		{
+			using var connection = new SqliteConnection("Data Source=" + Db);
+			connection.Open();
+			using var command = connection.CreateCommand();
+			command.CommandText = sql;
+			for (var i = 0; i < values.Length; i++) command.Parameters.AddWithValue("$" + i, values[i]);
+			return command.ExecuteScalar();
+		}
+
 		public void Dispose()
 		{
 			Process.Start("kill", process.Id.ToString()).WaitForExit();
 			process.WaitForExit(20000);
-			File.Delete(db);
+			File.Delete(Db);
 		}
 	}
 

@@ -66,6 +66,14 @@ namespace Site.Tests
 			admin.Post(("oldpassword", "wrong"), ("password", "x"), ("password1", "x"), ("editButton", "修改"));
 			Assert.Contains("旧密码错误", admin.Html);
 			Assert.Contains("/Error.aspx", admin.Url.AbsolutePath);
+
+			// changed, and back again in the same session
+			foreach (var (old, password) in new[] { ("admin", "admin2"), ("admin2", "admin") })
+			{
+				admin.Get("/Admin/EditPass.aspx");
+				Assert.Contains("账户信息修改成功", admin.Post(("oldpassword", old), ("password", password), ("password1", password), ("editButton", "修改")));
+				Assert.Contains("登录成功", new Browser().LogIn("admin", password));
+			}
 		}
 	}
 }
