@@ -181,16 +181,16 @@ namespace MelraTor.MyBlog.Core.Href
 
 			// Only categories of type 'h' are loaded, and links are limited to those categories so
 			// every Href row has a parent for the relation.
-			string hrefCmd = "select CategoryID,Name as Cname from Category where BlogID = " + BlogID
+			string categoryCmd = "select CategoryID,Name as Cname from Category where BlogID = " + BlogID
 				+ " and Type = 'h' order by CategoryID";
-			string categoryCmd = "select * from Href where BlogID = " + BlogID 
+			string hrefCmd = "select * from Href where BlogID = " + BlogID 
 				+ " and CategoryID in (select CategoryID from Category where BlogID = " + BlogID
 				+ " and Type = 'h') order by HrefID";
 
-			SqlDataAdapter da1	 = new SqlDataAdapter(hrefCmd,Connection);			
+			SqlDataAdapter da1	 = new SqlDataAdapter(categoryCmd,Connection);			
 			da1.Fill(ds,"Category");
 			DataView dv	 = new DataView(ds.Tables["Category"]);
-			SqlDataAdapter da2	 = new SqlDataAdapter(categoryCmd,Connection);
+			SqlDataAdapter da2	 = new SqlDataAdapter(hrefCmd,Connection);
 			da2.Fill(ds,"Href");
 			// The relation lets a bound list nest links under each category through
 			// "hrefRelation"; adding it fails if a link's CategoryID has no parent row.

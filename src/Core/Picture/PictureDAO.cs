@@ -198,8 +198,6 @@ namespace MelraTor.MyBlog.Core.Picture
 				selectCmd	= selectCmd + " order by PictureID desc";
 
 				SqlDataAdapter	da = new SqlDataAdapter(selectCmd,Connection);
-				SqlCommand	cmd	 = new SqlCommand(selectCmd,Connection);
-				da.SelectCommand = cmd;
 		
 				// startPage is a row offset; the adapter reads and skips rows before it.
 				da.Fill(ds,startPage,pageSize,"Picture");
@@ -219,7 +217,6 @@ namespace MelraTor.MyBlog.Core.Picture
 		/// <returns>Count属性。</returns>
 		public int LoadCount(int BlogID,int CategoryID)
 		{
-			DataSet ds				= new DataSet();
 			int count				= 0;
 			Connection.Open();
 			try
