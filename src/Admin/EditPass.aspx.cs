@@ -64,7 +64,6 @@ namespace MelraTor.MyBlog.Admin
 			{      
 				BlogVO vo=(BlogVO)Session["Admin"];
 				
-				vo=(BlogVO)Session["Admin"];
 				if(!BlogDAO.CheckPassword(oldpassword.Text,vo.Password))
 					opStr="修改密码失败！旧密码错误！";
 				else

@@ -40,7 +40,7 @@ namespace MelraTor.MyBlog.Main
 
 		private void BindData(int id)
 		{
-			DataSet ds = new DataSet();
+			DataSet ds;
 
 			// Zero means view ranking; every nonzero id gives the comment ranking, whatever its
 			// value. Both lists are capped at 40 rows.

@@ -15,7 +15,6 @@ namespace MelraTor.MyBlog.Controls.Blog
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			int BlogID = Convert.ToInt32(this.Page.Request.QueryString["BlogID"]);
 		}
 
 		#region Web 窗体设计器生成的代码

@@ -36,8 +36,8 @@ namespace MelraTor.MyBlog.Blog.Admin.Article
 				{
 					SetTextBox();
 				
-					int articaleID = Convert.ToInt32(Page.Request.QueryString["ArticleID"]);
-					ArticleVO avo = aDAO.Load(articaleID);
+					int articleID = Convert.ToInt32(Page.Request.QueryString["ArticleID"]);
+					ArticleVO avo = aDAO.Load(articleID);
 					if(avo.BlogID!=blog.BlogID)
 					{
 						Page.Response.Redirect("/Error.aspx?flag=editarticle");
@@ -112,8 +112,8 @@ namespace MelraTor.MyBlog.Blog.Admin.Article
 			if(Session["Blog"]!=null)
 			{
 				BlogVO blog = (BlogVO)Session["Blog"];
-				int articaleID = Convert.ToInt32(Page.Request.QueryString["ArticleID"]);
-				ArticleVO avo = aDAO.Load(articaleID);
+				int articleID = Convert.ToInt32(Page.Request.QueryString["ArticleID"]);
+				ArticleVO avo = aDAO.Load(articleID);
 				if(avo.BlogID!=blog.BlogID)
 				{
 					Page.Response.Redirect("/Error.aspx?flag=editarticle");

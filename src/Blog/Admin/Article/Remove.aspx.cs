@@ -26,15 +26,15 @@ namespace MelraTor.MyBlog.Blog.Admin.Article
 				}
 				else
 				{
-					int articaleID = Convert.ToInt32(Page.Request.QueryString["ArticleID"]);
-					ArticleVO avo = aDAO.Load(articaleID);
+					int articleID = Convert.ToInt32(Page.Request.QueryString["ArticleID"]);
+					ArticleVO avo = aDAO.Load(articleID);
 					if(avo.BlogID!=blog.BlogID || Page.Request.QueryString["Key"] != (string)Session["Key"])
 					{
 						Page.Response.Redirect("/Error.aspx?flag=delarticle");
 						return;
 					}
 				
-					int back = aDAO.Delete(articaleID);
+					int back = aDAO.Delete(articleID);
 				
 					if(back>0)
 						Page.Response.Redirect("/Success.aspx?flag=delarticle");

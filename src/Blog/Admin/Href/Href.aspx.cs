@@ -43,18 +43,18 @@ namespace MelraTor.MyBlog.Blog.Admin.Href
             hrefCategory.DataSource = ds.Tables[0].DefaultView;
             hrefCategory.DataBind();
 
-			DataSet Sds = hDAO.LoadList(BlogID,CategoryID,pager.PageSize * ( pager.CurrentPageIndex - 1 ),pager.PageSize); 
-            Sds.Tables[0].Columns.Add("Category");
-            Sds.Tables[0].Columns.Add("Edit");
-            Sds.Tables[0].Columns.Add("Remove");
-            for(int i = 0;i < Sds.Tables[0].Rows.Count;i++)
+			DataSet dsHref = hDAO.LoadList(BlogID,CategoryID,pager.PageSize * ( pager.CurrentPageIndex - 1 ),pager.PageSize); 
+            dsHref.Tables[0].Columns.Add("Category");
+            dsHref.Tables[0].Columns.Add("Edit");
+            dsHref.Tables[0].Columns.Add("Remove");
+            for(int i = 0;i < dsHref.Tables[0].Rows.Count;i++)
             {
-                Sds.Tables[0].Rows[i]["Category"] = HttpUtility.HtmlEncode(cDAO.Load(Convert.ToInt32(Sds.Tables[0].Rows[i]["CategoryID"])).Name);
-                Sds.Tables[0].Rows[i]["Url"] = "<a href=\"http://" + Sds.Tables[0].Rows[i]["Url"].ToString() + "\" target=\"_blank\">" + Sds.Tables[0].Rows[i]["Url"].ToString() + "</a>";
-                Sds.Tables[0].Rows[i]["Edit"] = "<a href=\"Edit.aspx?HrefID=" + Sds.Tables[0].Rows[i]["HrefID"].ToString() + "\">修改</a>";
-                Sds.Tables[0].Rows[i]["Remove"] = "<a href=\"Remove.aspx?HrefID=" + Sds.Tables[0].Rows[i]["HrefID"].ToString() + "&Key=" + Session["Key"] + "\">删除</a>";
+                dsHref.Tables[0].Rows[i]["Category"] = HttpUtility.HtmlEncode(cDAO.Load(Convert.ToInt32(dsHref.Tables[0].Rows[i]["CategoryID"])).Name);
+                dsHref.Tables[0].Rows[i]["Url"] = "<a href=\"http://" + dsHref.Tables[0].Rows[i]["Url"].ToString() + "\" target=\"_blank\">" + dsHref.Tables[0].Rows[i]["Url"].ToString() + "</a>";
+                dsHref.Tables[0].Rows[i]["Edit"] = "<a href=\"Edit.aspx?HrefID=" + dsHref.Tables[0].Rows[i]["HrefID"].ToString() + "\">修改</a>";
+                dsHref.Tables[0].Rows[i]["Remove"] = "<a href=\"Remove.aspx?HrefID=" + dsHref.Tables[0].Rows[i]["HrefID"].ToString() + "&Key=" + Session["Key"] + "\">删除</a>";
             }
-            hrefList.DataSource = Sds.Tables[0].DefaultView;
+            hrefList.DataSource = dsHref.Tables[0].DefaultView;
             hrefList.DataBind();
             
             pager.CustomInfoText = "共" + pager.PageCount.ToString() + "页，当前为第" + pager.CurrentPageIndex.ToString() + "页";

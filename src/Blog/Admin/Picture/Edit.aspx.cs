@@ -141,7 +141,7 @@ namespace MelraTor.MyBlog.Blog.Admin.Picture
 						HttpPostedFile imageUpload = image.PostedFile;
 
 						//判断文件
-						string extension = Path.GetExtension(imageUpload.FileName).ToString().ToLower();
+						string extension = Path.GetExtension(imageUpload.FileName).ToLower();
 
 						if (extension != ".jpg" && extension != ".gif" && extension != ".png") back = -2;
 						else 
@@ -164,7 +164,7 @@ namespace MelraTor.MyBlog.Blog.Admin.Picture
 							else if (imageOld.Width > imageOld.Height) imageThumbHeight = imageThumbWidth * imageOld.Height / imageOld.Width;
 							else imageThumbHeight = imageThumbWidth;
 
-							Image imageThumb = imageOld.GetThumbnailImage(imageThumbWidth, imageThumbHeight, null, new IntPtr(0));
+							Image imageThumb = imageOld.GetThumbnailImage(imageThumbWidth, imageThumbHeight, null, IntPtr.Zero);
 						
 							if (imageOld.Width < imageResizeWidth && imageOld.Height < imageResizeWidth) 
 							{
@@ -179,7 +179,7 @@ namespace MelraTor.MyBlog.Blog.Admin.Picture
 							else if (imageOld.Width > imageOld.Height) imageResizeHeight = imageResizeWidth * imageOld.Height / imageOld.Width;
 							else imageResizeHeight = imageResizeWidth;
 
-							Image imageResize = imageOld.GetThumbnailImage(imageResizeWidth, imageResizeHeight, null, new IntPtr(0));
+							Image imageResize = imageOld.GetThumbnailImage(imageResizeWidth, imageResizeHeight, null, IntPtr.Zero);
 
 							switch (extension) 
 							{

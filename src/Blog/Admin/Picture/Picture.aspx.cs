@@ -66,8 +66,8 @@ namespace MelraTor.MyBlog.Blog.Admin.Picture
 
 			for (int i=0; i<ds2.Tables[0].Rows.Count; i++) 
 			{
-				string imageSaveFolder = ConfigurationSettings.AppSettings["ImageWebPath"].ToString() + ds2.Tables[0].Rows[i]["BlogID"].ToString() + "/" + ds2.Tables[0].Rows[i]["CategoryID"].ToString();
-				ds2.Tables[0].Rows[i]["Image"] = imageSaveFolder + "/t_" + ds2.Tables[0].Rows[i]["ImageUrl"].ToString();
+				string imageSaveFolderSrc = ConfigurationSettings.AppSettings["ImageWebPath"].ToString() + ds2.Tables[0].Rows[i]["BlogID"].ToString() + "/" + ds2.Tables[0].Rows[i]["CategoryID"].ToString();
+				ds2.Tables[0].Rows[i]["Image"] = imageSaveFolderSrc + "/t_" + ds2.Tables[0].Rows[i]["ImageUrl"].ToString();
 				ds2.Tables[0].Rows[i]["ImageUrl"] = "View.aspx?PictureID=" + ds2.Tables[0].Rows[i]["PictureID"].ToString();
 
 				if (ds2.Tables[0].Rows[i]["Subject"].ToString().Length>8) ds2.Tables[0].Rows[i]["Subject"] = ds2.Tables[0].Rows[i]["Subject"].ToString().Substring(0, 8) + "…";
