@@ -26,16 +26,16 @@ namespace MyBlog.Pages {
         /// </summary>
         private BlogItem _postInfo;
 
-        private bool IsError;
+        private bool _isError;
 
         /// <summary>
         /// Renders the post, or a loader or error message while it is unavailable.
         /// </summary>
         protected override void BuildRenderTree(RenderTreeBuilder builder) {
-            // _postInfo stays null both while loading and after a failed load, so IsError decides
+            // _postInfo stays null both while loading and after a failed load, so _isError decides
             // between the error text and the loader.
             if (_postInfo == null) {
-                if (IsError) {
+                if (_isError) {
                     builder.AddContent(0, "        ");
                     builder.AddMarkupContent(1, "<p>The post does not exist: maybe it's deleted, or can be something else?</p>\r\n");
                 } else {
@@ -109,17 +109,17 @@ namespace MyBlog.Pages {
         /// Initializes component by invoking <see cref="DataLoader.GetPost(string)"/>.
         /// </summary>
         protected override async Task OnParametersSetAsync() {
-            IsError = false;
+            _isError = false;
             try {
                 // OnParametersSetAsync runs again whenever PostFileName changes, so moving between
                 // posts through the same route reloads the post.
-                _postInfo = await this.loader.GetPost(this.PostFileName);
+                _postInfo = await this.Loader.GetPost(this.PostFileName);
             } catch (HttpRequestException) {
                 // Only HttpRequestException is turned into the error message; any other exception
                 // from GetPost propagates out of the lifecycle method. The post shown before is
                 // dropped, so the error text takes its place.
                 _postInfo = null;
-                IsError = true;
+                _isError = true;
             }
         }
 
@@ -127,6 +127,6 @@ namespace MyBlog.Pages {
         private HtmlSanitizer Sanitizer { get; set; }
 
         [Inject]
-        private DataLoader loader { get; set; }
+        private DataLoader Loader { get; set; }
     }
 }

@@ -27,7 +27,7 @@ namespace MyBlog.Pages {
             if (this._posts != null) {
                 builder.AddContent(1, "        ");
                 builder.OpenComponent<ItemList>(2);
-                builder.AddAttribute(3, "ListData", (IEnumerable<BlogEntry>)this._posts);
+                builder.AddAttribute(3, "ListData", this._posts);
                 builder.CloseComponent();
                 builder.AddMarkupContent(4, "\r\n");
             } else {

@@ -58,7 +58,7 @@ namespace MyBlog.Pages {
             // OrderByDescending is lazy, so the sort runs again each time _tags is enumerated
             // during a render. Because the sort is stable, tags with equal counts keep the order
             // they had in the meta data. For example, counts 2, 5, 2 are listed as 5, 2, 2.
-            this._tags = metaFile.Select(x => x).OrderByDescending(data => data.Value.Count);
+            this._tags = metaFile.OrderByDescending(data => data.Value.Count);
         }
 
         [Inject]
