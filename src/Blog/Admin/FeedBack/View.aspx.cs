@@ -19,7 +19,6 @@ namespace MelraTor.MyBlog.Blog.Admin.FeedBack
         {
             if(Session["Blog"] != null)
             {
-                BlogVO vo = (BlogVO)Session["Blog"];
                 int FeedBackID = Convert.ToInt32(Page.Request.QueryString["FeedBackID"]);
                 FeedBackVO feedbackvo = fDAO.Load(FeedBackID);
                 if(feedbackvo.Category == "e")

@@ -16,7 +16,6 @@ namespace MelraTor.MyBlog.Blog.Admin.Href
         {
             if(Session["Blog"] != null)
             {
-                BlogVO blogvo = (BlogVO)Session["Blog"];
                 if(!Page.IsPostBack)
                 {
                     int HrefID = Convert.ToInt32(Page.Request.QueryString["HrefID"]);

@@ -24,7 +24,6 @@ namespace MelraTor.MyBlog.Blog.Admin.Essay.Category
 		{
 			if (Session["Blog"] != null) 
 			{
-				BlogVO blogVO = (BlogVO) Session["Blog"] ;
 				if(!this.IsPostBack)
 				{
 					int CategoryID = Convert.ToInt32(this.Request.QueryString["CategoryID"]) ;

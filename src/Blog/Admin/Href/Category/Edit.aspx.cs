@@ -12,7 +12,6 @@ namespace MelraTor.MyBlog.Blog.Admin.Href.Category
         {
             if(Session["Blog"] != null)
             {
-                BlogVO blogvo = (BlogVO)Session["Blog"];
                 if(!Page.IsPostBack)
                 {
                     int CategoryID = Convert.ToInt32(Page.Request.QueryString["CategoryID"]);
